@@ -1,0 +1,165 @@
+/*
+ * Wraps an embedded WebView2 page running a chat client and drives it by running script text in
+ * it. Script results come back as JSON text, which each method parses or strips. InjectWapi loads
+ * the helper script from disk, and isWPPinjected checks for it. getMyContacts and getAllChats rely
+ * on the WAPI object existing in the page, and both use the same pattern: reset a window array,
+ * fill it, poll its length, then deserialize it.
+ */
+using Microsoft.Web.WebView2.WinForms;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace WaMultiInsnace
+{
+    public class WPPHelper
+    {
+        public static async Task<bool> isWaInited(WebView2 webView21)
+        {
+            // The page returns JSON text "true" or "false", which bool.Parse accepts as it is.
+            var t = await webView21.ExecuteScriptAsync("document.body.contains(document.getElementById('side'))");
+            return bool.Parse(t);
+        }
+        public static async void SendDirectMessage(WebView2 webView21, string to, string message)
+        {
+            await webView21.ExecuteScriptAsync("WAPI.sendMessageToID(" + JsonConvert.SerializeObject(to + "@c.us") + "," + JsonConvert.SerializeObject(message) + ")");
+        } 
+
+
+        public static async Task<bool> isWPPinjected(WebView2 webView21)
+        {
+            // The result arrives JSON-quoted, e.g. "\"undefined\"". SanitiseString strips the
+            // quotes so the comparison matches, and any other type name gives true.
+            var responText = await webView21.ExecuteScriptAsync("typeof(WPP)");
+            string HTMLStringExtract = responText;
+            HTMLStringExtract = SanitiseString(HTMLStringExtract);
+            if (HTMLStringExtract == "undefined")
+            {
+                return false;
+            }
+            else
+            {
+                return true;
+            }
+        }
+        public static async Task<List<WASender.Models.WAPI_ContactModel>> getMyContacts(WebView2 webView21)
+        {
+            List<WASender.Models.WAPI_ContactModel> wa = new List<WASender.Models.WAPI_ContactModel>();
+            try
+            {
+                // Resets window.chats before WAPI fills it, so the length poll sees only this
+                // call's entries.
+                string text = "window.chats = [];";
+                await webView21.ExecuteScriptAsync(text);
+                text = "WAPI.getAllSavedContacts(window.chats);";
+                await webView21.ExecuteScriptAsync(text);
+                text = "window.chats.length";
+                var t2 = "0";
+                System.Threading.Thread.Sleep(500);
+
+                // Keeps polling while the length reads 0. A JSON number such as "12" converts
+                // directly.
+                while (Convert.ToInt32(t2) == 0)
+                {
+                    t2 = await webView21.ExecuteScriptAsync(text);
+                }
+                string y = "";
+
+                try
+                {
+                    // Errors here and during deserialization are caught and ignored, and the
+                    // method then returns whatever wa holds.
+                    y = await webView21.CoreWebView2.ExecuteScriptAsync(@"window.chats");  
+                   
+                }
+                catch (Exception ex)
+                {
+
+                }
+                try
+                {
+                    wa = JsonConvert.DeserializeObject<List<WASender.Models.WAPI_ContactModel>>(y);
+                }
+                catch (Exception ex)
+                {
+
+                }
+            }
+            catch (Exception ex)
+            {
+
+            }
+            return wa;
+        }
+        public static async Task<List<WASender.Models.WAPI_ContactModel>> getAllChats(WebView2 webView21)
+        {
+            List<WASender.Models.WAPI_ContactModel> wa = new List<WASender.Models.WAPI_ContactModel>();
+            // Uses the same pattern as getMyContacts with window.State, but script errors here are
+            // not caught.
+            string text = "window.State = [];";
+            await webView21.ExecuteScriptAsync(text);
+            text = "WAPI.getAllChatsCustom(window.State);";
+            await webView21.ExecuteScriptAsync(text);
+            text = "window.State.length";
+            var t2 = "0";
+            System.Threading.Thread.Sleep(500);
+
+            while (Convert.ToInt32(t2) == 0)
+            {
+                t2 = await webView21.ExecuteScriptAsync(text);
+            }
+
+            string y = await webView21.CoreWebView2.ExecuteScriptAsync(@"window.State");
+            try
+            {
+                wa = JsonConvert.DeserializeObject<List<WASender.Models.WAPI_ContactModel>>(y);
+            }
+            catch (Exception ex)
+            {
+
+            } 
+
+            return wa;
+        }
+
+
+        public static async Task<string> InjectWapi(WebView2 webView21,string folderPath)
+        {
+            try
+            {      
+                var text = File.ReadAllText(folderPath + "\\chatTemplate.csv");
+
+                // The async delegate returns at its first await, so "true" comes back without
+                // waiting for the script to finish. A file read error returns the exception
+                // message instead.
+                webView21.Invoke(new MethodInvoker(async delegate
+                {
+                    await webView21.ExecuteScriptAsync(text);
+                }));
+                return "true";
+            }
+            catch(Exception ex)
+            {
+                return ex.Message;
+            }
+        }
+        private static string removeFirstandLast(string strim)
+        {
+            // Drops the first and last characters, e.g. "\"abc\"" becomes "abc". The input needs
+            // at least two characters.
+            strim = strim.Remove(0, 1);
+            strim = strim.Remove(strim.Length - 1);
+            return strim;
+        }
+        private static string SanitiseString(string strim)
+        {
+            // Removes every double quote, not only the surrounding ones.
+            strim = strim.Replace(@"""", "");
+            return strim;
+        }
+    }
+}
