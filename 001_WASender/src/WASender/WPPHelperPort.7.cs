@@ -26,7 +26,7 @@ namespace WASender
     /// Shared state lives only in the page's window globals, and the label readers reset those
     /// globals at the start of every run.
     /// </summary>
-    public class WPPHelperPort
+    public partial class WPPHelperPort
     {
         #region Core Operations
         

@@ -24,7 +24,7 @@ namespace WASender
     /// <summary>
     /// Drives WhatsApp Web through the WPP (wa-js) API, falling back to WAPI and the DOM.
     /// </summary>
-    public class WPPHelperPort
+    public partial class WPPHelperPort
     {
         #region Core Detection Methods
 

@@ -1,0 +1,1 @@
+namespace WASender { public class WaSenderForm : System.Windows.Forms.Form { } }
