@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Xunit;
@@ -33,6 +34,89 @@ namespace WASender.Tests
             var hash = SHA1.Create().ComputeHash(Encoding.UTF8.GetBytes(processor + board));
             Assert.Equal(BitConverter.ToString(hash).Replace("-", "").ToLower(), LicenseControl.GetHWID());
             Assert.Equal(LicenseControl.GetHWID(), LicenseConstants.myHWID);
+        }
+    }
+}
+
+namespace WASender.Tests
+{
+    [CollectionDefinition("licence")]
+    public class LicenceCollection : ICollectionFixture<LicenceServer> { }
+
+    [Collection("licence")]
+    public class LicenceControlTests
+    {
+        public LicenceControlTests(LicenceServer server)
+        {
+            if (File.Exists(LicenseConstants.licenseFilePath))
+                File.Delete(LicenseConstants.licenseFilePath);
+        }
+
+        [Fact]
+        public void CheckLicense_RefusedByServer_WritesNoLicenceFile()
+        {
+            using (var boxes = new ModalBoxes())
+            {
+                var result = LicenseControl.CheckLicense("ANY-KEY", "Cliente");
+                Assert.False(result.ContainsKey("LicencaValida"));
+                Assert.True(result.ContainsKey("false1"));
+                Assert.Contains("problema na ativação", boxes.All);
+            }
+            Assert.False(File.Exists(LicenseConstants.licenseFilePath));
+        }
+
+        [Fact]
+        public void CheckLicenseFile_RefusesWithoutFile_AndWhenServerRefusesTheFile()
+        {
+            Assert.Equal("false", LicenseControl.CheckLicenseFile().Keys.Single());
+
+            File.WriteAllText(LicenseConstants.licenseFilePath, "LICENCE-CODE\n");
+            using (var boxes = new ModalBoxes())
+            {
+                var result = LicenseControl.CheckLicenseFile();
+                Assert.Equal("false", result.Keys.Single());
+                Assert.Contains("LICENCE-CODE", (string)result["false"]);
+                Assert.Contains("recusada", boxes.All);
+            }
+        }
+
+        [Fact]
+        public void GetMyIP_WithoutAnAnswer_FallsBackToLoopback()
+        {
+            Assert.Equal("127.0.0.1", ComputerDataControl.GetMyIP().ToString());
+        }
+
+        [Fact]
+        public void CheckActivationServer_ReachesOnlyALiveServer()
+        {
+            Assert.True(LicenseControl.CheckActivationServer(LicenseConstants.myServerUrl));
+            Assert.False(LicenseControl.CheckActivationServer("http://127.0.0.1:1/"));
+        }
+    }
+
+    public class UpdateTests
+    {
+        private static string Prompted(string manifestVersion)
+        {
+            File.WriteAllText("update-test.xml", $"<item><version>{manifestVersion}</version><url>http://127.0.0.1/setup.exe</url></item>");
+            string prompt = null;
+            var done = new System.Threading.ManualResetEventSlim();
+            AutoUpdaterDotNET.AutoUpdater.ShowPrompt = (title, text) => { prompt = title + ": " + text; done.Set(); return System.Windows.Forms.DialogResult.Cancel; };
+            Config.AppVersion = "V 2.3.1";
+            UpdateConfig.CheckForUpdates();
+            done.Wait(3000);
+            return prompt;
+        }
+
+        [Fact]
+        public void CheckForUpdates_OffersANewerVersion_AndStaysSilentForTheSame()
+        {
+            string prompt = Prompted("2.4.0");
+            Assert.NotNull(prompt);
+            Assert.StartsWith(Config.AppName + ":", prompt);
+            Assert.Contains("2.4.0", prompt);
+            Assert.Contains("installed 2.3.1", prompt);
+            Assert.Null(Prompted("2.3.1"));
         }
     }
 }

@@ -18,7 +18,7 @@ namespace WASender
     public static class UpdateConfig
     {
         // Update server manifest location
-        public const string UpdateManifestUrl = "https://updates.example/updates/update.xml";
+        public static string UpdateManifestUrl => System.Configuration.ConfigurationManager.AppSettings["UpdateManifestUrl"] ?? "https://updates.example/updates/update.xml";
 
         /// <summary>
         /// Check for updates using the configured update server
