@@ -15,7 +15,7 @@ using KeyCode = System.Windows.Forms.Keys;
 
 namespace WASender;
 
-public class Utils
+public partial class Utils
 {
 
     public static Task<string> ExecuteScriptOnUiAsync(WebView2 webView, string script)

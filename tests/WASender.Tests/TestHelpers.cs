@@ -15,6 +15,8 @@ namespace WASender.Tests
     {
         public readonly List<string> Texts = new List<string>();
         private readonly DialogResult _answer;
+        /// <summary>Fills a box before it is answered (e.g. a dialog's text boxes).</summary>
+        public Action<Form> Fill;
         private volatile bool _running = true;
 
         public ModalBoxes(DialogResult answer = DialogResult.Cancel)
@@ -38,6 +40,7 @@ namespace WASender.Tests
                         {
                             lock (Texts)
                                 Texts.Add(form.Text + ": " + string.Join(" ", AllControls(form).Select(c => c.Text).Concat(MessageText(form))));
+                            Fill?.Invoke(form);
                             form.DialogResult = _answer;
                             form.Close();
                         }));
@@ -83,6 +86,16 @@ namespace WASender.Tests
         {
             try { _process.Kill(); } catch { }
         }
+    }
+
+    public static class Reflect
+    {
+        public static object Call(object target, string method, params object[] args) =>
+            target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(target, args);
+
+        public static T Field<T>(object target, string name) =>
+            (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(target);
     }
 
     public static class Repo

@@ -17,5 +17,11 @@ namespace WASender
             Directory.CreateDirectory(folder);
             return folder;
         }
+
+        /// <summary>The profile folder of the chatbot's browser.</summary>
+        public static string GetChromeProfileFolderBot()
+        {
+            return Path.Combine(GetDataFolder(), "ChromeProfileBot");
+        }
     }
 }

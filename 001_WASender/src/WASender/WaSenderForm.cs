@@ -1,1 +1,81 @@
-namespace WASender { public class WaSenderForm : System.Windows.Forms.Form { } }
+/*
+ * The main window: the message tabs with their attachment grids, the targets, the accounts of
+ * the open browser, and the buttons that open the program's tools.
+ */
+using System;
+using System.IO;
+using System.Linq;
+using System.Media;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+using WaAutoReplyBot;
+using WASender.Models;
+
+namespace WASender
+{
+    public partial class WaSenderForm
+    {
+        public GeneralSettingsModel generalSettingsModel;
+        public SoundPlayer simpleSound = new SoundPlayer();
+        public bool multiChatBot;
+
+        public WaSenderForm()
+        {
+            InitializeComponent();
+            string settingsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GeneralSettings.json");
+            if (File.Exists(settingsFile))
+                generalSettingsModel = JsonConvert.DeserializeObject<GeneralSettingsModel>(File.ReadAllText(settingsFile));
+        }
+
+        /// <summary>The attachment grid of the selected message tab.</summary>
+        public DataGridView getSelectedDataGridView()
+        {
+            return tabMain.SelectedTab.Controls.OfType<DataGridView>().First();
+        }
+
+        /// <summary>Inserts the text at the caret of the selected message box.</summary>
+        public void ColocarEmojiTexto(string texto)
+        {
+            var txt = tabMain.SelectedTab.Controls.OfType<TextBox>().First();
+            int start = txt.SelectionStart;
+            txt.Text = txt.Text.Insert(start, texto);
+            txt.SelectionStart = start + texto.Length;
+        }
+
+        private void toolStripMenuItem11_Click(object sender, EventArgs e)
+        {
+            Utils.selectFileForMessage(getSelectedDataGridView(), StaticMethods.file);
+        }
+
+        private void btnAnexos_Click(object sender, EventArgs e)
+        {
+            contextMenuAnexos.Show(btnAnexos, 0, btnAnexos.Height);
+        }
+
+        private void btnImportar_Click(object sender, EventArgs e)
+        {
+            contextMenuImportar.Show(btnImportar, 0, btnImportar.Height);
+        }
+
+        public void AbrirRobo()
+        {
+            new WaAutoReplyForm(this).Show();
+        }
+
+        public void AbrirAquecedor()
+        {
+        }
+
+        public void AbrirAquecedorGrupos()
+        {
+        }
+
+        public void EntrarGruposInternet()
+        {
+        }
+
+        public void AbrirAgendamento()
+        {
+        }
+    }
+}

@@ -15,7 +15,6 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.Web.UI.WebControls;
 using System.Windows.Forms;
-using WaAutoReply.Model;
 using WASender;
 using WASender.zBD;
 using ComboBox = System.Windows.Forms.ComboBox;

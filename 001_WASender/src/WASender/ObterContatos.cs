@@ -1,0 +1,39 @@
+/*
+ * Imports targets from the signed-in account of the selected browser tab: its groups, contacts
+ * or chats, each added to the grid as number (or group id) and name.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Microsoft.Web.WebView2.WinForms;
+
+namespace WASender
+{
+    public static class ObterContatos
+    {
+        /// <param name="limparAntes">true: the grid is cleared before the import.</param>
+        public static async Task PuxarDosMeusContatos(DataGridView grid, WaSenderForm form, string origem, bool limparAntes)
+        {
+            var webView = Utils.waSenderBrowser?.tabControl1.SelectedTab?.Controls.OfType<WebView2>().FirstOrDefault();
+            if (webView == null)
+            {
+                MessageBox.Show(form, Strings.NenhumNavegadorAberto, Strings.Aviso);
+                return;
+            }
+
+            var linhas = new List<string[]>();
+            if (origem == "MeusGrupos")
+                linhas = (await WPPHelperPort.getMyGroups(webView)).Select(g => new[] { g.GroupId, g.GroupName }).ToList();
+            else if (origem == "MeusContatos")
+                linhas = (await WPPHelperPort.getMyContacts(webView)).Select(c => new[] { c.Number, c.Name }).ToList();
+            else if (origem == "MeusBatePapos")
+                linhas = (await WPPHelperPort.getAllChats(webView)).Select(c => new[] { c.Number, c.Name }).ToList();
+
+            if (limparAntes)
+                grid.Rows.Clear();
+            foreach (var linha in linhas)
+                grid.Rows.Add(linha[0], linha[1]);
+        }
+    }
+}
