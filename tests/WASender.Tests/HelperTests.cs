@@ -1,0 +1,58 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using WaSender;
+using Xunit;
+
+namespace WASender.Tests
+{
+    public class PageFixture : IDisposable
+    {
+        public readonly ChatPage Page = new ChatPage();
+        public void Dispose() => Page.Dispose();
+    }
+
+    public class WebViewHelperTests : IClassFixture<PageFixture>
+    {
+        private readonly ChatPage page;
+
+        public WebViewHelperTests(PageFixture fixture) { page = fixture.Page; }
+
+        [Fact]
+        public void Readiness_PageSignedIn_AndWppInjectedAndReady()
+        {
+            Assert.True(page.Run(() => WPPHelperPort.isWaInited(page.Web)));
+            Assert.True(page.Run(() => WPPHelperPort.IsWPPReadyAsync(page.Web)));
+            Assert.Equal("\"object\"", page.Eval("typeof WPP"));
+        }
+
+        [Fact]
+        public void ReadContactsChatsAndGroups_FromTheAccount()
+        {
+            var contacts = page.Run(() => WPPHelperPort.getMyContacts(page.Web));
+            Assert.Contains(contacts, c => c.Number == "5511911112222" && c.Name == "Ana");
+            var chats = page.Run(() => WPPHelperPort.getAllChats(page.Web));
+            Assert.Contains(chats, c => c.Name == "Vendas");
+            var groups = page.Run(() => WPPHelperPort.getMyGroups(page.Web));
+            Assert.Equal(new[] { "Vendas", "Avisos" }, groups.Select(g => g.GroupName));
+            Assert.Equal("120363000000000001@g.us", groups[0].GroupId);
+        }
+
+        [Fact]
+        public void InjectScript_AnswersPlainAndAwaitedScripts_FromAWorkerThread()
+        {
+            Assert.Equal("5", page.Run(async () => (string)await InjectJavaScript.injectScript("2 + 3", page.Web)));
+            Assert.Equal("Conta Um", page.Run(async () => (string)await InjectJavaScript.injectScript("await WPP.profile.getMyProfileInfo().then(p => p.name)", page.Web)));
+            var fromWorker = Task.Run(() => InjectJavaScript.injectScript("await Promise.resolve(WA_ACCOUNT.number)", page.Web)).Result;
+            Assert.Equal("5511900000001", fromWorker);
+            Assert.Equal("42", page.Run(async () => (string)await InjectJavaScript.ExecuteJavaScriptFunction(page.Web, "x => x * 2", "21")));
+        }
+
+        [Fact]
+        public void ExecuteScriptOnUiAsync_RunsOnTheControlThreadFromAnyThread()
+        {
+            var answer = Task.Run(() => Utils.ExecuteScriptOnUiAsync(page.Web, "WA_ACCOUNT.name")).Result;
+            Assert.Equal("\"Conta Um\"", answer);
+        }
+    }
+}
