@@ -43,8 +43,8 @@ public static class InjectJavaScript
                 {
                     try
                     {
-                        // Remove o 'await' do script original
-                        jsScripte = jsScripte.Replace("await ", "");
+                        // Remove o 'await' do início do script original
+                        jsScripte = jsScripte.Substring("await ".Length);
 
                         // Gera um nome de função único
                         string callbackFunctionName = "handleScriptResult_" + Guid.NewGuid().ToString("N");

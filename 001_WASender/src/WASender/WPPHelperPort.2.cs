@@ -647,7 +647,7 @@ namespace WASender
                     }})();
                 ";
 
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 // Wait blocks the calling thread until ExecuteScriptAsync completes, so this
                 // method is synchronous for its caller.
                 task.Wait();
@@ -718,7 +718,7 @@ namespace WASender
 
                 // The script waits up to 5 seconds for WPP.isReady before it calls
                 // addParticipants.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 // Only the outer JSON quotes are removed; any escaped content inside the result is
                 // returned unchanged.

@@ -45,7 +45,7 @@ namespace WASender
                         }}
                     }})();
                 ";
-                var result = await webView.ExecuteScriptAsync(script);
+                var result = await ExecuteScriptAwaitAsync(webView, script);
                 return result?.Contains("true") ?? false;
             }
             catch
@@ -398,7 +398,7 @@ namespace WASender
                         }}
                     }})();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -442,7 +442,7 @@ namespace WASender
                         }}
                     }})();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Trim('"') ?? "";
             }
@@ -485,7 +485,7 @@ namespace WASender
                             }}
                         }})();
                     ";
-                    var taskResult = await webView.ExecuteScriptAsync(script);
+                    var taskResult = await ExecuteScriptAwaitAsync(webView, script);
                     int isValid = 0;
                     int.TryParse(taskResult?.Trim('"'), out isValid);
                     

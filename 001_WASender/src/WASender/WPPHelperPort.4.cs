@@ -49,7 +49,7 @@ namespace WASender
                         }
                     })();
                 ";
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 // A string result comes back JSON-quoted, so the surrounding quotes are trimmed; a
                 // null result becomes an empty string.
                 return result?.Trim('"') ?? "";
@@ -105,7 +105,7 @@ namespace WASender
                 ";
                 // Wait blocks the calling thread until the script call completes; anything it
                 // throws is caught below.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 // Contains("true") matches the JSON-quoted "true" the script returns, and a null
                 // result counts as false.
@@ -160,7 +160,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 // Trimming the JSON quotes leaves the bare URL text; every failure path gives an
                 // empty string.
@@ -212,7 +212,7 @@ namespace WASender
                 // Uses the same blocking pattern as markIsRead. The result is true only when the
                 // script returned 'true', and false on a missing API, a script error or an
                 // exception.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -255,7 +255,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -295,7 +295,7 @@ namespace WASender
                 ";
                 // Blocks until the script finishes, which can include up to 3000 ms of readiness
                 // polling inside the page.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -335,7 +335,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -373,7 +373,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -413,7 +413,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -451,7 +451,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -490,7 +490,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -527,7 +527,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -565,7 +565,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -602,7 +602,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -642,7 +642,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -680,7 +680,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -720,7 +720,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Contains("true") ?? false;
             }
@@ -851,7 +851,7 @@ namespace WASender
                     })();
                 ";
                 
-                string result = await webView.ExecuteScriptAsync(asyncScript);
+                string result = await ExecuteScriptAwaitAsync(webView, asyncScript);
                 // A not-found result can arrive as bare null text or as the quoted string "null",
                 // and both are treated as no chat.
                 if (result != null && result != "null" && result != "\"null\"")
@@ -1035,7 +1035,7 @@ namespace WASender
                     })();
                 ";
                 
-                string result = await webView.ExecuteScriptAsync(asyncScript);
+                string result = await ExecuteScriptAwaitAsync(webView, asyncScript);
                 // Treats both bare null text and a quoted "null" as not found, as getChatById
                 // does.
                 if (result != null && result != "null" && result != "\"null\"")
@@ -1096,7 +1096,7 @@ namespace WASender
                 // This script has no readiness wait, so it returns '' at once when WPP is not
                 // ready. On a match it returns '91', '1' or '44' by prefix, otherwise the first
                 // two characters of wid.user: '33612345678' gives '33'.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 // Removes the JSON quotes; an empty string means no code was found.
                 string code = task.Result?.Trim('"') ?? "";

@@ -79,7 +79,7 @@ namespace WASender
 
                 // The reply from ExecuteScriptAsync is JSON-encoded text, not a JavaScript value,
                 // so it must be decoded below before use.
-                string result = await webView.ExecuteScriptAsync(asyncScript);
+                string result = await ExecuteScriptAwaitAsync(webView, asyncScript);
 
                 // Three forms mean no data: a null reply, a bare null, and the quoted string
                 // "null" that the script returns on every failure path.
@@ -148,7 +148,7 @@ namespace WASender
                     })();
                 ";
 
-                string result = await webView.ExecuteScriptAsync(asyncScript);
+                string result = await ExecuteScriptAwaitAsync(webView, asyncScript);
 
                 // These are the same three "no data" forms as in getInviteInfo: a null reply, a
                 // bare null and the quoted "null".
@@ -195,7 +195,7 @@ namespace WASender
                 ";
                 // The script is started, and the thread is then blocked until the call completes,
                 // so this method returns a plain string.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 // The reply is a quoted JSON string, so trimming the quotes turns "CONNECTED" into
                 // CONNECTED. A null result maps to UNKNOWN.
@@ -245,7 +245,7 @@ namespace WASender
                         }
                     })();
                 ";
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 // This is a substring test, so a quoted "true" counts as success; a null reply
                 // counts as failure.
                 return result?.Contains("true") ?? false;
@@ -287,7 +287,7 @@ namespace WASender
                 ";
                 // The thread blocks until the script call completes, so the caller gets a bool
                 // directly.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 // Success means the reply text contains true; a null reply gives false.
                 return task.Result?.Contains("true") ?? false;
@@ -327,7 +327,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 // The blocking call is the same as in logout. The value is true only when the
                 // script reported that setMyProfilePicture resolved.
@@ -386,7 +386,7 @@ namespace WASender
                         } catch (e) { return 'true'; }
                     })();
                 ";
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 // A null reply maps to true, in keeping with the script's choice to treat every
                 // unknown outcome as "chat exists".
                 return result?.Contains("true") ?? true;
@@ -446,7 +446,7 @@ namespace WASender
                         } catch (e) { return 'false'; }
                     })();
                 ";
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 // The substring test treats any reply containing true as success.
                 return result?.Contains("true") ?? false;
             }
@@ -512,7 +512,7 @@ namespace WASender
                 ";
                 // The reply is a quoted string, so trimming the quotes gives, for example,
                 // 15551234567.
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 // A null reply falls back to the original number. Callers therefore always get
                 // either the resolved user part or their own input back.
                 return result?.Trim('"') ?? number;
@@ -797,7 +797,7 @@ namespace WASender
                 // returned. If WPP is missing or never becomes ready, it falls back to
                 // WAPI.sendMessage without awaiting it and reports wapi_success. Otherwise it
                 // reports no_api or error plus the message text.
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 // Removing every quote turns the JSON-encoded reply "wpp_success" into
                 // wpp_success, so it can be logged and matched by prefix. A null reply becomes the
                 // text null.
@@ -878,7 +878,7 @@ namespace WASender
                         } catch (e) { console.error('sendAudioFile error:', e); return 'false'; }
                     })();
                 ";
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 // Any reply text containing true counts as sent; null or false counts as failure.
                 return result?.Contains("true") ?? false;
             }
@@ -917,7 +917,7 @@ namespace WASender
                     })();
                 ";
                 // The outcome is read by the same substring test for true as in sendAudioFile.
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 return result?.Contains("true") ?? false;
             }
             catch

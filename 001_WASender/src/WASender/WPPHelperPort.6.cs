@@ -58,7 +58,7 @@ namespace WASender {
                         }} catch (e) {{ console.error('sendSticker error:', e); return 'false'; }}
                     }})();
                 ";
-                var result = await webView.ExecuteScriptAsync(script);
+                var result = await ExecuteScriptAwaitAsync(webView, script);
                 // Using Contains rather than equality accepts the reply both as quoted JSON text
                 // and as a bare true. A null reply counts as false.
                 return result?.Contains("true") == true;
@@ -100,7 +100,7 @@ namespace WASender {
                         }} catch (e) {{ console.error('SendLocationMessage error:', e); return 'false'; }}
                     }})();
                 ";
-                var result = await webView.ExecuteScriptAsync(script);
+                var result = await ExecuteScriptAwaitAsync(webView, script);
                 return result?.Contains("true") == true;
             } catch { return false; }
         }
@@ -140,7 +140,7 @@ namespace WASender {
                         }} catch (e) {{ console.error('SendsendVCardContactMessage error:', e); return 'false'; }}
                     }})();
                 ";
-                var result = await webView.ExecuteScriptAsync(script);
+                var result = await ExecuteScriptAwaitAsync(webView, script);
                 return result?.Contains("true") == true;
             } catch { return false; }
         }
@@ -213,7 +213,7 @@ namespace WASender {
                 ";
                 // Blocks the calling thread until the script run finishes. The reply value is not
                 // read.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
             }
             catch (Exception ex) { NLogHelper.Error($"SendVideoToGroup2 error: {ex.Message}", ex); }
@@ -245,7 +245,7 @@ namespace WASender {
                         }}
                     }})();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 // An exact match is required, so any other reply text gives false.
                 return task.Result == "true";
@@ -277,7 +277,7 @@ namespace WASender {
                         }}
                     }})();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result == "true";
             }
@@ -307,7 +307,7 @@ namespace WASender {
                         }}
                     }})();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result == "true";
             }
@@ -340,7 +340,7 @@ namespace WASender {
                         }}
                     }})();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result == "true";
             }
@@ -376,7 +376,7 @@ namespace WASender {
                         }}
                     }})();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result == "true";
             }
@@ -437,7 +437,7 @@ namespace WASender {
                 ";
                 // Blocks until the script run completes. The reply is ignored, so the caller gets
                 // no success signal.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
             }
             catch (Exception ex) { NLogHelper.Error($"sendCreatePollMessageToGroup error: {ex.Message}", ex); }
@@ -485,7 +485,7 @@ namespace WASender {
                         }}
                     }})();
                 ";
-                var result = await webView.ExecuteScriptAsync(script);
+                var result = await ExecuteScriptAwaitAsync(webView, script);
                 // The reply is parsed as an integer, so the text 1 gives 1 and anything else,
                 // including null, gives 0.
                 if (int.TryParse(result, out int val)) return val;
@@ -526,7 +526,7 @@ namespace WASender {
                         }}
                     }})();
                 ";
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 // A JavaScript null arrives as the text null and is treated the same as no reply.
                 if (!string.IsNullOrEmpty(result) && result != "null") {
                     try {
@@ -562,7 +562,7 @@ namespace WASender {
                         }}
                     }})();
                 ";
-                var result = await webView.ExecuteScriptAsync(script);
+                var result = await ExecuteScriptAwaitAsync(webView, script);
                 // Only the exact reply text true counts as a match.
                 return result == "true";
             } catch { return false; }
@@ -704,7 +704,7 @@ namespace WASender {
                         }}
                     }})();
                 ";
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 // A missing WPP or a script error produces an empty list.
                 if (result != null && result != "[]" && result != "null") {
                     // Uses the same unquoting as getBusinessProfile: the outer quotes are trimmed

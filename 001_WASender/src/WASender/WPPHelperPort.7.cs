@@ -633,7 +633,7 @@ namespace WASender
                     }})();
                 ";
 
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 return result == "true";
             }
             catch
@@ -713,7 +713,7 @@ namespace WASender
                     }})();
                 ";
 
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 return result;
             }
             catch
@@ -773,7 +773,7 @@ namespace WASender
                     })();
                 ";
 
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 // Rejects a null reply and the bare texts [] and null; a reply holding a JSON
                 // string arrives quoted and is decoded in the next step.
                 if (result != null && result != "[]" && result != "null")
@@ -830,7 +830,7 @@ namespace WASender
                     }})();
                 ";
 
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return task.Result?.Replace("\"", "") ?? "unknown";
             }
@@ -887,7 +887,7 @@ namespace WASender
                 // Compared as text because ExecuteScriptAsync returns JSON. A script error is
                 // logged to the page console, and that case, like any reply other than true, gives
                 // false.
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 return result == "true";
             }
             catch
@@ -974,7 +974,7 @@ namespace WASender
 
                 // Any reply other than the text true, including one from a thrown script error,
                 // counts as a failed send.
-                string result = await webView.ExecuteScriptAsync(script);
+                string result = await ExecuteScriptAwaitAsync(webView, script);
                 return result == "true";
             }
             catch

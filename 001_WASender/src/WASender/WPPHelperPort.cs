@@ -270,7 +270,7 @@ namespace WASender
                 // with createChat. Next it tries WAPI.sendMessage. Last it types into the compose
                 // box with execCommand insertText and clicks the send button after 500 ms. That
                 // last route never uses cleanNumber and reaches only the chat already open.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 // Blocks the calling thread until the script call completes.
                 task.Wait();
                 // Quotes are stripped from the JSON result and a null result is logged as null;
@@ -372,7 +372,7 @@ namespace WASender
                 
                 // base64Data is embedded as a JSON string literal, so the script text grows with
                 // the encoded file size.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 string result = task.Result?.Replace("\"", "") ?? "null";
                 NLogHelper.Info($"SendVideoAsync result: {result}");
@@ -547,7 +547,7 @@ namespace WASender
                     })();
                 ";
                 
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 string result = task.Result?.Replace("\"", "") ?? "null";
                 NLogHelper.Info($"SendAudioAsync result: {result}");
@@ -660,7 +660,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
             }
             catch (Exception ex)
@@ -714,7 +714,7 @@ namespace WASender
                 // The script resets window.__validateResult to null before its first await, so the
                 // reset completes with this call and a stale value from an earlier check is never
                 // read.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 
                 // Poll for result with timeout
@@ -802,7 +802,7 @@ namespace WASender
                 // The user part comes from wid.user, or from the text before @ in wid._serialized
                 // when user is empty; the null reset before the first await again keeps earlier
                 // results from being read.
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 
                 // Poll for result
@@ -969,7 +969,7 @@ namespace WASender
                         }
                     })();
                 ";
-                var task = webView.ExecuteScriptAsync(script);
+                var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
                 return new List<WASender.Models.UnReadMessagesModel>();
             }

@@ -1,0 +1,88 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace WASender.Tests
+{
+    // Helpers whose page scripts are promises: their settled answers must come back.
+    public class PromiseHelperTests : IClassFixture<PageFixture>
+    {
+        private readonly ChatPage page;
+
+        public PromiseHelperTests(PageFixture fixture) { page = fixture.Page; }
+
+        private string LastMessage(string chatId, string field = "body") =>
+            page.Eval($"(WA_ACCOUNT.chats.find(c => c.id === '{chatId}') || {{messages: []}}).messages.slice(-1).map(m => m.{field})[0] || null");
+
+        private static T OffUi<T>(Func<T> call) => Task.Run(call).Result;
+
+        [Fact]
+        public void SendText_ToNumberAndGroup_ReportsAndAppends()
+        {
+            Assert.True(page.Run(() => WPPHelperPort.SendMessageFull(page.Web, "5511911112222", 0, "Olá Ana")));
+            Assert.Equal("\"Olá Ana\"", LastMessage("5511911112222@c.us"));
+            Assert.True(page.Run(() => WPPHelperPort.SendMessageFullGroupRT(page.Web, "120363000000000001@g.us", 0, "Olá grupo")));
+            Assert.Equal("\"Olá grupo\"", LastMessage("120363000000000001@g.us"));
+            // Only admins may send to the announce group, and an unknown number is refused.
+            Assert.False(page.Run(() => WPPHelperPort.SendMessageFullGroupRT(page.Web, "120363000000000002@g.us", 0, "x")));
+            Assert.False(page.Run(() => WPPHelperPort.SendMessageFull(page.Web, "5599000000000", 0, "x")));
+        }
+
+        [Fact]
+        public void SendMediaLocationAndContactCard_ReportAndAppend()
+        {
+            string to = "5521933334444", chat = to + "@c.us";
+            Assert.True(page.Run(() => WPPHelperPort.sendAudioFile(page.Web, to, "data:audio/ogg;base64,AAAA")));
+            Assert.Equal("\"audio\"", LastMessage(chat, "type"));
+            Assert.True(page.Run(() => WPPHelperPort.sendSticker(page.Web, to, "data:image/png;base64,AAAA")));
+            Assert.Equal("\"sticker\"", LastMessage(chat, "type"));
+            Assert.True(page.Run(() => WPPHelperPort.SendLocationMessage(page.Web, to, "-23.5", "-46.6", "Loja", "Rua A", "http://127.0.0.1/")));
+            Assert.Equal("\"location\"", LastMessage(chat, "type"));
+            Assert.True(page.Run(() => WPPHelperPort.SendsendVCardContactMessage(page.Web, to, "5511911112222", "Ana")));
+            Assert.Equal("\"vcard\"", LastMessage(chat, "type"));
+        }
+
+        [Fact]
+        public void ValidateNumbers_AndAccount()
+        {
+            Assert.Equal(1, page.Run(() => WPPHelperPort.validateNumber(page.Web, "5531955556666")));
+            Assert.Equal(0, page.Run(() => WPPHelperPort.validateNumber(page.Web, "5599000000000")));
+            Assert.Equal("5511900000001", page.Run(() => WPPHelperPort.getMyUserId(page.Web)));
+            Assert.Equal("Loja", page.Run(() => WPPHelperPort.getBusinessProfile(page.Web, "5521933334444")).catagory);
+        }
+
+        [Fact]
+        public void ChatStateAndProfile_ChangeTheAccount()
+        {
+            string chat = "5511911112222@c.us";
+            Assert.True(OffUi(() => WPPHelperPort.pinChat(page.Web, chat)));
+            Assert.True(OffUi(() => WPPHelperPort.archiveChat(page.Web, chat)));
+            Assert.True(OffUi(() => WPPHelperPort.markIsRead(page.Web, "5511911112222")));
+            Assert.Equal("[true,true,0]", page.Eval($"(c => [c.pinned, c.archived, c.unreadCount])(WA_ACCOUNT.chats.find(c => c.id === '{chat}'))"));
+            Assert.True(OffUi(() => WPPHelperPort.setStatus(page.Web, "Em reunião")));
+            Assert.Equal("\"Em reunião\"", page.Eval("WA_ACCOUNT.status"));
+        }
+
+        [Fact]
+        public void Groups_JoinByLink_AndWhyAJoinFailed()
+        {
+            Assert.True(page.Run(() => WPPHelperPort.JoinGroupAsync(page.Web, "https://chat.whatsapp.com/CONVITEBAIRRO")));
+            Assert.Equal("true", page.Eval("WA_ACCOUNT.groups[2].participants.includes('5511900000001')"));
+            string reason = OffUi(() => WPPHelperPort.GroupJoinFaildReson(page.Web, "https://chat.whatsapp.com/NAOEXISTE"));
+            Assert.False(string.IsNullOrEmpty(reason));
+            Assert.Contains("chat.whatsapp.com/CONVITEVENDAS", OffUi(() => WPPHelperPort.getInviteCode(page.Web, "120363000000000001@g.us")));
+        }
+
+        [Fact]
+        public void LabelsAndPolls_ReadFromTheAccount()
+        {
+            var labels = page.Run(() => WPPHelperPort.getAllLabels(page.Web));
+            Assert.Equal("Clientes", labels.Single().name);
+            var polls = page.Run(() => WPPHelperPort.GetPollResults(page.Web));
+            var poll = polls.Single();
+            Assert.Equal("Almoço?", poll.PollName);
+            Assert.Equal("5511911112222@c.us", poll.options.First(o => o.name == "Sim").selectedVotesList.Single().sender);
+        }
+    }
+}
