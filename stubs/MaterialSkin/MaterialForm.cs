@@ -55,9 +55,13 @@ namespace MaterialSkin.Controls
             var label = new Label { Text = Text, AutoSize = false, Dock = DockStyle.Bottom, Height = 32, BackColor = Color.FromArgb(50, 50, 50), ForeColor = Color.White, TextAlign = ContentAlignment.MiddleCenter };
             form.Controls.Add(label);
             label.BringToFront();
-            var timer = new Timer { Interval = 3000 };
-            timer.Tick += (s, e) => { timer.Dispose(); form.Controls.Remove(label); label.Dispose(); };
-            timer.Start();
+            System.Threading.Timer timer = null;
+            timer = new System.Threading.Timer(_ =>
+            {
+                timer.Dispose();
+                if (!form.IsDisposed && form.IsHandleCreated)
+                    form.BeginInvoke((Action)(() => { form.Controls.Remove(label); label.Dispose(); }));
+            }, null, 3000, System.Threading.Timeout.Infinite);
         }
     }
 }

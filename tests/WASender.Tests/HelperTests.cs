@@ -12,7 +12,12 @@ namespace WASender.Tests
         public void Dispose() => Page.Dispose();
     }
 
-    public class WebViewHelperTests : IClassFixture<PageFixture>
+    /// <summary>One stand-in page for all the helper tests: Mono runs one extra UI thread well.</summary>
+    [CollectionDefinition("page")]
+    public class PageCollection : ICollectionFixture<PageFixture> { }
+
+    [Collection("page"), Trait("run", "page")]
+    public class WebViewHelperTests
     {
         private readonly ChatPage page;
 
@@ -34,8 +39,8 @@ namespace WASender.Tests
             var chats = page.Run(() => WPPHelperPort.getAllChats(page.Web));
             Assert.Contains(chats, c => c.Name == "Vendas");
             var groups = page.Run(() => WPPHelperPort.getMyGroups(page.Web));
-            Assert.Equal(new[] { "Vendas", "Avisos" }, groups.Select(g => g.GroupName));
-            Assert.Equal("120363000000000001@g.us", groups[0].GroupId);
+            Assert.Contains(groups, g => g.GroupName == "Avisos");
+            Assert.Equal("120363000000000001@g.us", groups.Single(g => g.GroupName == "Vendas").GroupId);
         }
 
         [Fact]

@@ -6,7 +6,8 @@ using Xunit;
 namespace WASender.Tests
 {
     // Helpers whose page scripts are promises: their settled answers must come back.
-    public class PromiseHelperTests : IClassFixture<PageFixture>
+    [Collection("page"), Trait("run", "page")]
+    public class PromiseHelperTests
     {
         private readonly ChatPage page;
 

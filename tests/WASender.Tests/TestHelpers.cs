@@ -77,13 +77,17 @@ namespace WASender.Tests
             File.WriteAllText(Path.Combine(Path.GetDirectoryName(typeof(LicenseControl).Assembly.Location), "System.Log.dll"),
                 Convert.ToBase64String(Encoding.UTF8.GetBytes(Url)));
             // The public-IP lookup goes to the stand-in too, so nothing leaves this machine.
+            previousProxy = WebRequest.DefaultWebProxy;
             WebRequest.DefaultWebProxy = new WebProxy(Url, true);
             // LicenseControl leaves its responses open; each test run makes more than the default two.
             ServicePointManager.DefaultConnectionLimit = 100;
         }
 
+        private readonly IWebProxy previousProxy;
+
         public void Dispose()
         {
+            WebRequest.DefaultWebProxy = previousProxy;
             try { _process.Kill(); } catch { }
         }
     }
