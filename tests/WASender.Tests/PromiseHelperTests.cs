@@ -87,3 +87,80 @@ namespace WASender.Tests
         }
     }
 }
+
+namespace WASender.Tests
+{
+    // Slips in the helpers' own code (wrong argument, discarded answer, missing return).
+    [Collection("page"), Trait("run", "page")]
+    public class HelperSlipTests
+    {
+        private readonly ChatPage page;
+
+        public HelperSlipTests(PageFixture fixture) { page = fixture.Page; }
+
+        [Fact]
+        public void UnreadMessages_ReturnWhatThePageAnswered()
+        {
+            page.Eval("WA_ACCOUNT.chats[0].unreadCount = 3");
+            var unread = Task.Run(() => WPPHelperPort.GetMessagesBuffer(page.Web)).Result;
+            Assert.Contains(unread, u => u.number == "5511911112222" && u.unreadCount > 0);
+        }
+
+        [Fact]
+        public void Communities_WaitForTheScriptToFinish()
+        {
+            Assert.Equal("Comunidade Centro", page.Run(() => WPPHelperPort.getMyCommunities(page.Web)).Single().GroupName);
+        }
+
+        [Fact]
+        public void OpenGroupChat_KeepsTheGroupId()
+        {
+            Assert.True(Task.Run(() => WPPHelperPort.openChatAtBottomLongGroupSync(page.Web, "120363000000000001@g.us")).Result);
+            Assert.Equal("\"120363000000000001@g.us\"", page.Eval("WA_ACCOUNT.activeChat"));
+        }
+    }
+
+    public class SeleniumFixture : System.IDisposable
+    {
+        public readonly OpenQA.Selenium.Chrome.ChromeDriver Driver;
+        public readonly string Dir = System.IO.Path.Combine(Repo.Root, "stubs", "whatsapp-web");
+
+        public SeleniumFixture()
+        {
+            var service = OpenQA.Selenium.Chrome.ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
+            var options = new OpenQA.Selenium.Chrome.ChromeOptions { BinaryLocation = "/usr/bin/chromium" };
+            options.AddArguments("--headless", "--no-sandbox", "--disable-gpu", "--disable-background-networking", "--disable-component-update",
+                "--disable-sync", "--no-first-run", "--host-resolver-rules=MAP * ~NOTFOUND , EXCLUDE localhost",
+                "--user-data-dir=" + System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wapi-" + System.Guid.NewGuid().ToString("N")));
+            Driver = new OpenQA.Selenium.Chrome.ChromeDriver(service, options);
+            Driver.Navigate().GoToUrl(new System.Uri(System.IO.Path.Combine(Dir, "index.html")).AbsoluteUri + "?account=5511900000001");
+            WAPIHelperPort.injectWapi(Driver, Dir);
+        }
+
+        public void Dispose() => Driver.Quit();
+    }
+
+    [Trait("run", "page")]
+    public class WapiHelperTests : IClassFixture<SeleniumFixture>
+    {
+        private readonly OpenQA.Selenium.IWebDriver driver;
+
+        public WapiHelperTests(SeleniumFixture fixture) { driver = fixture.Driver; }
+
+        [Fact]
+        public void ScriptsReturnTheirValues_GroupsLabelsReadinessAndJoinFailures()
+        {
+            Assert.True(WAPIHelperPort.isWaInited(driver));
+            Assert.Contains(WAPIHelperPort.getMyGroups(driver).Result, g => g.GroupName == "Vendas");
+            Assert.Equal("Clientes", WAPIHelperPort.getAllLabels(driver).Single().name);
+            Assert.False(string.IsNullOrEmpty(WAPIHelperPort.GroupJoinFaildReson(driver, "https://chat.whatsapp.com/NAOEXISTE")));
+        }
+
+        [Fact]
+        public void AddParticipants_ReportsThePageReply()
+        {
+            Assert.Equal("success", WAPIHelperPort.addParticipants(driver, "120363000000000001@g.us", "5531955556666@c.us", false));
+            Assert.Equal("error", WAPIHelperPort.addParticipants(driver, "120363000000999999@g.us", "5531955556666@c.us", false));
+        }
+    }
+}

@@ -878,7 +878,7 @@ namespace WASender
             try
             {
                 string script = @"
-                    (async function() {
+                    return (async function() {
                         try {
                             if (typeof WPP !== 'undefined' && WPP.group && WPP.group.getAllGroups) {
                                 var groups = await WPP.group.getAllGroups();
@@ -1093,8 +1093,7 @@ namespace WASender
                     })();
                 ";
                 driver.Manage().Timeouts().AsynchronousJavaScript = TimeSpan.FromSeconds(30);
-                ((IJavaScriptExecutor)driver).ExecuteAsyncScript(script);
-                return "success";
+                return ((IJavaScriptExecutor)driver).ExecuteAsyncScript(script)?.ToString() ?? "error";
             }
             catch { return "error"; }
         }
@@ -1477,7 +1476,7 @@ namespace WASender
             {
                 // Improved logic to detect WhatsApp readiness using multiple strategies
                 string script = @"
-                    (function() {
+                    return (function() {
                         try {
                             // Strategy 1: Check if WPP (wppconnect wa-js) is ready
                             if (typeof WPP !== 'undefined' && WPP.isReady) {
@@ -1859,7 +1858,7 @@ namespace WASender
             try
             {
                 string script = @"
-                    (function() {
+                    return (function() {
                         try {
                             return document.querySelector('[data-testid=""chat-list""]') !== null ||
                                    document.getElementById('side') !== null;
@@ -2143,7 +2142,7 @@ namespace WASender
                 // The script treats the list as ready when WPP.isReady is truthy or, failing that,
                 // when the chat-list element exists.
                 string script = @"
-                    (function() {
+                    return (function() {
                         try {
                             if (typeof WPP !== 'undefined' && WPP.isReady) {
                                 return true;
@@ -2206,7 +2205,7 @@ namespace WASender
                     // This is an interpolated verbatim string, so literal JavaScript braces are
                     // doubled, as in markIsComposing.
                     string script = $@"
-                        (async function() {{
+                        return (async function() {{
                             try {{
                                 if (typeof WPP !== 'undefined' && WPP.chat && WPP.chat.openChatBottom) {{
                                     await WPP.chat.openChatBottom({JsString(chatId)});
@@ -2240,7 +2239,7 @@ namespace WASender
                 // '@c.us' and its user part with the number itself. The number must therefore be
                 // bare digits: '+15550109999' would match neither form.
                 string script = @"
-                    (async function() {
+                    return (async function() {
                         try {
                             if (typeof WPP !== 'undefined' && WPP.group && WPP.group.getParticipants) {
                                 var participants = await WPP.group.getParticipants(" + JsString(groupId) + @");
@@ -2273,7 +2272,7 @@ namespace WASender
                 // 'unknown_error') when it rejects, and 'api_not_available' when the API is
                 // missing.
                 string script = @"
-                    (async function() {
+                    return (async function() {
                         try {
                             if (typeof WPP !== 'undefined' && WPP.group && WPP.group.getGroupInfoFromInviteCode) {
                                 var code = " + JsString(groupLink) + @".replace('https://chat.whatsapp.com/', '');
@@ -2310,7 +2309,7 @@ namespace WASender
                 try
                 {
                     string script = @"
-                        (async function() {
+                        return (async function() {
                             try {
                                 if (typeof WPP !== 'undefined' && WPP.group && WPP.group.getAllGroups) {
                                     var groups = await WPP.group.getAllGroups();
@@ -2357,7 +2356,7 @@ namespace WASender
                 // entry becomes 'Community ' plus the last eight characters of its id, or 'Unnamed
                 // Community' when the id is empty. The results are WAPI_GroupModel items.
                 string script = @"
-                    (async function() {
+                    return (async function() {
                         try {
                             if (typeof WPP !== 'undefined' && WPP.community && WPP.community.getAll) {
                                 var communities = await WPP.community.getAll();
@@ -2398,7 +2397,7 @@ namespace WASender
                 // The script maps each label to its id, its name or '', and a color taken from
                 // hexColor or ''.
                 string script = @"
-                    (async function() {
+                    return (async function() {
                         try {
                             if (typeof WPP !== 'undefined' && WPP.labels && WPP.labels.getAllLabels) {
                                 var labels = await WPP.labels.getAllLabels();

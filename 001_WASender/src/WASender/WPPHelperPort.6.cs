@@ -638,9 +638,9 @@ namespace WASender {
                 
                 // Poll for result
                 await Task.Delay(500);
-                // The poll script reads the stored text, or the text [] when nothing has been
-                // stored.
-                string pollScript = "window.__wppCommunitiesResult || '[]';";
+                // The poll script reads null while the script still runs, then the stored text,
+                // or the text [] when nothing has been stored.
+                string pollScript = "/^(starting|fetching)/.test(window.__wppCommunitiesStatus || 'starting') ? null : (window.__wppCommunitiesResult || '[]');";
                 string result = null;
                 int attempts = 0;
                 // Makes at most 10 reads, 200 ms apart, after the initial 500 ms pause. The loop

@@ -623,7 +623,7 @@ namespace WASender
                     (async function() {{
                         try {{
                             if (typeof WPP !== 'undefined' && WPP.chat && WPP.chat.openChatBottom) {{
-                                await WPP.chat.openChatBottom('{safeNumber}@c.us');
+                                await WPP.chat.openChatBottom('{safeNumber}' + ('{safeNumber}'.includes('@') ? '' : '@c.us'));
                                 return true;
                             }}
                             return false;

@@ -312,8 +312,7 @@ namespace WASender
 
         public static void sendTextMessageWithPreview(WebView2 webView, string number, string message, bool isGroup)
         {
-            // For modern WPP, isGroup is determined by the number format (@g.us vs @c.us)
-            SendMessage(webView, number, message, false);
+            SendMessage(webView, number, message, isGroup);
         }
 
         #endregion
@@ -971,7 +970,7 @@ namespace WASender
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
-                return new List<WASender.Models.UnReadMessagesModel>();
+                return JsonConvert.DeserializeObject<List<WASender.Models.UnReadMessagesModel>>(task.Result.Trim('"').Replace("\\\"", "\"")) ?? new List<WASender.Models.UnReadMessagesModel>();
             }
             catch
             {
