@@ -15,6 +15,19 @@ namespace WASender
         /// <param name="limparAntes">true: the grid is cleared before the import.</param>
         public static async Task PuxarDosMeusContatos(DataGridView grid, WaSenderForm form, string origem, bool limparAntes)
         {
+            var linhas = new List<string[]>();
+            if (form.generalSettingsModel?.browserType == 1 && form.driver != null)
+            {
+                if (origem == "MeusGrupos")
+                    linhas = (await WAPIHelperPort.getMyGroups(form.driver)).Select(g => new[] { g.GroupId, g.GroupName }).ToList();
+                else if (origem == "MeusContatos")
+                    linhas = WAPIHelperPort.getMyContacts(form.driver).Select(c => new[] { c.Number, c.Name }).ToList();
+                else if (origem == "MeusBatePapos")
+                    linhas = WAPIHelperPort.getAllChats(form.driver).Select(c => new[] { c.Number, c.Name }).ToList();
+                Adicionar(grid, linhas, limparAntes);
+                return;
+            }
+
             var webView = Utils.waSenderBrowser?.tabControl1.SelectedTab?.Controls.OfType<WebView2>().FirstOrDefault();
             if (webView == null)
             {
@@ -22,7 +35,6 @@ namespace WASender
                 return;
             }
 
-            var linhas = new List<string[]>();
             if (origem == "MeusGrupos")
                 linhas = (await WPPHelperPort.getMyGroups(webView)).Select(g => new[] { g.GroupId, g.GroupName }).ToList();
             else if (origem == "MeusContatos")
@@ -30,6 +42,11 @@ namespace WASender
             else if (origem == "MeusBatePapos")
                 linhas = (await WPPHelperPort.getAllChats(webView)).Select(c => new[] { c.Number, c.Name }).ToList();
 
+            Adicionar(grid, linhas, limparAntes);
+        }
+
+        private static void Adicionar(DataGridView grid, List<string[]> linhas, bool limparAntes)
+        {
             if (limparAntes)
                 grid.Rows.Clear();
             foreach (var linha in linhas)

@@ -50,6 +50,7 @@ namespace WASender
             this.materialButton56 = new System.Windows.Forms.Button();
             this.materialButton57 = new System.Windows.Forms.Button();
             this.materialButton58 = new System.Windows.Forms.Button();
+            this.btnAbrirNavegador = new System.Windows.Forms.Button();
             this.tabMain.SuspendLayout();
             this.tabPage1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
@@ -366,6 +367,14 @@ namespace WASender
             this.materialButton58.Text = "?";
             this.materialButton58.Click += new System.EventHandler(this.materialButton58_Click);
             // 
+            // btnAbrirNavegador
+            // 
+            this.btnAbrirNavegador.Location = new System.Drawing.Point(632, 30);
+            this.btnAbrirNavegador.Name = "btnAbrirNavegador";
+            this.btnAbrirNavegador.Size = new System.Drawing.Size(152, 28);
+            this.btnAbrirNavegador.Text = "Abrir navegador";
+            this.btnAbrirNavegador.Click += new System.EventHandler(this.btnAbrirNavegador_Click);
+            // 
             // WaSenderForm
             // 
             this.ClientSize = new System.Drawing.Size(796, 546);
@@ -383,6 +392,7 @@ namespace WASender
             this.Controls.Add(this.materialButton56);
             this.Controls.Add(this.materialButton57);
             this.Controls.Add(this.materialButton58);
+            this.Controls.Add(this.btnAbrirNavegador);
             this.Name = "WaSenderForm";
             this.Text = "WASender";
             this.tabMain.ResumeLayout(false);
@@ -441,5 +451,6 @@ namespace WASender
         private System.Windows.Forms.Button materialButton56;
         private System.Windows.Forms.Button materialButton57;
         private System.Windows.Forms.Button materialButton58;
+        private System.Windows.Forms.Button btnAbrirNavegador;
     }
 }

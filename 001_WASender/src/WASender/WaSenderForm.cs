@@ -8,6 +8,7 @@ using System.Linq;
 using System.Media;
 using System.Windows.Forms;
 using Newtonsoft.Json;
+using OpenQA.Selenium.Chrome;
 using WaAutoReplyBot;
 using WASender.Models;
 
@@ -55,6 +56,33 @@ namespace WASender
         private void btnImportar_Click(object sender, EventArgs e)
         {
             contextMenuImportar.Show(btnImportar, 0, btnImportar.Height);
+        }
+
+        /// <summary>Opens the browser with the accounts, or Chrome through Selenium when browserType is 1.</summary>
+        private async void btnAbrirNavegador_Click(object sender, EventArgs e)
+        {
+            if (generalSettingsModel?.browserType == 1)
+            {
+                if (driver != null)
+                    return;
+                var service = ChromeDriverService.CreateDefaultService();
+                var options = new ChromeOptions();
+                options.AddArgument("--user-data-dir=" + Config.GetChromeProfileFolder());
+                driver = new ChromeDriver(service, options);
+                driver.Navigate().GoToUrl(Config.ChatUrl);
+                while (!WAPIHelperPort.isWaInited(driver))
+                    await System.Threading.Tasks.Task.Delay(1000);
+                WAPIHelperPort.injectWapi(driver, Config.ScriptFolder);
+                return;
+            }
+            if (Utils.waSenderBrowser == null)
+            {
+                Utils.waSenderBrowser = new WaSenderBrowser(this);
+                Utils.waSenderBrowser.Show();
+                await Utils.waSenderBrowser.AdicionarConta();
+            }
+            else
+                Utils.waSenderBrowser.Activate();
         }
 
         public void AbrirRobo()

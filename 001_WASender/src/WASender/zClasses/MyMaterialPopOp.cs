@@ -1,11 +1,12 @@
 /*
  * Base of the program's main windows.
  */
-using MaterialSkin.Controls;
+using WASender.Model;
 
 namespace WASender.zClasses
 {
-    public class MyMaterialPopOp : MaterialForm
+    /// <summary>Its driver is Chrome's when the browser runs through Selenium (browserType 1).</summary>
+    public class MyMaterialPopOp : BaseClass
     {
     }
 }
