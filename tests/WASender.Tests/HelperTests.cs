@@ -61,3 +61,28 @@ namespace WASender.Tests
         }
     }
 }
+
+namespace WASender.Tests
+{
+    [Collection("page"), Trait("run", "page")]
+    public class MultiInstanceHelperTests
+    {
+        private readonly ChatPage page;
+
+        public MultiInstanceHelperTests(PageFixture fixture) { page = fixture.Page; }
+
+        [Fact]
+        public void InjectSendContactsAndChats_ThroughTheWapiScript()
+        {
+            Assert.Equal("true", page.Run(() => WaMultiInsnace.WPPHelper.InjectWapi(page.Web, page.Folder)));
+            System.Threading.Thread.Sleep(500);
+            Assert.True(page.Run(() => WaMultiInsnace.WPPHelper.isWaInited(page.Web)));
+            Assert.True(page.Run(() => WaMultiInsnace.WPPHelper.isWPPinjected(page.Web)));
+            page.Run(() => { WaMultiInsnace.WPPHelper.SendDirectMessage(page.Web, "5511911112222", "Via WAPI"); return Task.FromResult(true); });
+            System.Threading.Thread.Sleep(500);
+            Assert.Equal("\"Via WAPI\"", page.Eval("WA_ACCOUNT.chats.find(c => c.id === '5511911112222@c.us').messages.slice(-1)[0].body"));
+            Assert.Contains(page.Run(() => WaMultiInsnace.WPPHelper.getMyContacts(page.Web)), c => c.Number == "5511911112222" && c.Name == "Ana");
+            Assert.Contains(page.Run(() => WaMultiInsnace.WPPHelper.getAllChats(page.Web)), c => c.Number == "120363000000000001");
+        }
+    }
+}

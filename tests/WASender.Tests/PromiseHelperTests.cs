@@ -42,6 +42,10 @@ namespace WASender.Tests
             Assert.Equal("\"location\"", LastMessage(chat, "type"));
             Assert.True(page.Run(() => WPPHelperPort.SendsendVCardContactMessage(page.Web, to, "5511911112222", "Ana")));
             Assert.Equal("\"vcard\"", LastMessage(chat, "type"));
+
+            Task.Run(() => WPPHelperPort.sendCreatePollMessageToGroup(page.Web, "120363000000000001@g.us", new { name = "Reunião?", options = new object[] { "Sim", "Não" } })).Wait();
+            Assert.Equal("[\"Reunião?\",[\"Sim\",\"Não\"]]", page.Eval(
+                "(m => [m.pollName, m.votes.map(v => v.name)])(WA_ACCOUNT.chats.find(c => c.id === '120363000000000001@g.us').messages.slice(-1)[0])"));
         }
 
         [Fact]
@@ -81,7 +85,7 @@ namespace WASender.Tests
             var labels = page.Run(() => WPPHelperPort.getAllLabels(page.Web));
             Assert.Equal("Clientes", labels.Single().name);
             var polls = page.Run(() => WPPHelperPort.GetPollResults(page.Web));
-            var poll = polls.Single();
+            var poll = polls.First(p => p.msgId == "p1");
             Assert.Equal("Almoço?", poll.PollName);
             Assert.Equal("5511911112222@c.us", poll.options.First(o => o.name == "Sim").selectedVotesList.Single().sender);
         }
@@ -154,6 +158,17 @@ namespace WASender.Tests
             Assert.Contains(WAPIHelperPort.getMyGroups(driver).Result, g => g.GroupName == "Vendas");
             Assert.Equal("Clientes", WAPIHelperPort.getAllLabels(driver).Single().name);
             Assert.False(string.IsNullOrEmpty(WAPIHelperPort.GroupJoinFaildReson(driver, "https://chat.whatsapp.com/NAOEXISTE")));
+        }
+
+        [Fact]
+        public void SendTextContactsAndValidate_ThroughChrome()
+        {
+            Assert.True(WAPIHelperPort.SendMessageWithResult(driver, "5521933334444", "Via Chrome"));
+            Assert.Equal("Via Chrome", ((OpenQA.Selenium.IJavaScriptExecutor)driver).ExecuteScript(
+                "return WA_ACCOUNT.chats.find(c => c.id === '5521933334444@c.us').messages.slice(-1)[0].body"));
+            Assert.Contains(WAPIHelperPort.getMyContacts(driver), c => c.Number == "5511911112222");
+            Assert.Equal(1, WAPIHelperPort.validateNumberInt(driver, "5531955556666"));
+            Assert.Equal(0, WAPIHelperPort.validateNumberInt(driver, "5599000000000"));
         }
 
         [Fact]
