@@ -452,7 +452,7 @@ namespace WASender
 
         public async Task<bool> sendMessagetoGroup(WebView2 ww, string number, string message, int interval)
         {
-            return true;
+            return await WPPHelperPort.SendMessageFullGroupRT(ww, number, interval, message);
         }
 
         private void toolStripMenuItem11_Click(object sender, EventArgs e)

@@ -51,6 +51,7 @@ namespace WASender
             this.materialButton57 = new System.Windows.Forms.Button();
             this.materialButton58 = new System.Windows.Forms.Button();
             this.btnAbrirNavegador = new System.Windows.Forms.Button();
+            this.btnEnviarGrupos = new System.Windows.Forms.Button();
             this.tabMain.SuspendLayout();
             this.tabPage1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
@@ -375,6 +376,14 @@ namespace WASender
             this.btnAbrirNavegador.Text = "Abrir navegador";
             this.btnAbrirNavegador.Click += new System.EventHandler(this.btnAbrirNavegador_Click);
             // 
+            // btnEnviarGrupos
+            // 
+            this.btnEnviarGrupos.Location = new System.Drawing.Point(336, 466);
+            this.btnEnviarGrupos.Name = "btnEnviarGrupos";
+            this.btnEnviarGrupos.Size = new System.Drawing.Size(136, 28);
+            this.btnEnviarGrupos.Text = "Enviar para grupos";
+            this.btnEnviarGrupos.Click += new System.EventHandler(this.btnEnviarGrupos_Click);
+            // 
             // WaSenderForm
             // 
             this.ClientSize = new System.Drawing.Size(796, 546);
@@ -393,6 +402,7 @@ namespace WASender
             this.Controls.Add(this.materialButton57);
             this.Controls.Add(this.materialButton58);
             this.Controls.Add(this.btnAbrirNavegador);
+            this.Controls.Add(this.btnEnviarGrupos);
             this.Name = "WaSenderForm";
             this.Text = "WASender";
             this.tabMain.ResumeLayout(false);
@@ -452,5 +462,6 @@ namespace WASender
         private System.Windows.Forms.Button materialButton57;
         private System.Windows.Forms.Button materialButton58;
         private System.Windows.Forms.Button btnAbrirNavegador;
+        private System.Windows.Forms.Button btnEnviarGrupos;
     }
 }

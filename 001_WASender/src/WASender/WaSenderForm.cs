@@ -34,6 +34,17 @@ namespace WASender
             return tabMain.SelectedTab.Controls.OfType<DataGridView>().First();
         }
 
+        /// <summary>The text of the selected message box.</summary>
+        public string getSelectedMessage()
+        {
+            return tabMain.SelectedTab.Controls.OfType<TextBox>().First().Text;
+        }
+
+        private void btnEnviarGrupos_Click(object sender, EventArgs e)
+        {
+            new RunGroup(this).Show();
+        }
+
         /// <summary>Inserts the text at the caret of the selected message box.</summary>
         public void ColocarEmojiTexto(string texto)
         {

@@ -37,6 +37,20 @@ namespace WASender.zBD
             }
         }
 
+        /// <summary>Records a send for the run history.</summary>
+        public static void SalvarHistorico(string conta, string destino, string status)
+        {
+            using (var conexao = AbrirConexao())
+            using (var cmd = new SQLiteCommand("INSERT INTO Historico (Data, Conta, Destino, Status) VALUES (@data, @conta, @destino, @status)", conexao))
+            {
+                cmd.Parameters.AddWithValue("@data", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                cmd.Parameters.AddWithValue("@conta", conta ?? "");
+                cmd.Parameters.AddWithValue("@destino", destino);
+                cmd.Parameters.AddWithValue("@status", status);
+                cmd.ExecuteNonQuery();
+            }
+        }
+
         /// <summary>The recorded sends, newest first: date, account, group or number, status.</summary>
         public static List<string[]> ListarHistorico()
         {
