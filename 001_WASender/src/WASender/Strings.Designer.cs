@@ -252,5 +252,89 @@ namespace WASender {
                 return ResourceManager.GetString("Thisfieldstasdesabledifyouenteredonlyonemessage", resourceCulture);
             }
         }
+        
+        public static string Aquecedor {
+            get {
+                return ResourceManager.GetString("Aquecedor", resourceCulture);
+            }
+        }
+        
+        public static string AquecedorGrupos {
+            get {
+                return ResourceManager.GetString("AquecedorGrupos", resourceCulture);
+            }
+        }
+        
+        public static string EntrarGrupos {
+            get {
+                return ResourceManager.GetString("EntrarGrupos", resourceCulture);
+            }
+        }
+        
+        public static string Agendamento {
+            get {
+                return ResourceManager.GetString("Agendamento", resourceCulture);
+            }
+        }
+        
+        public static string MensagensUmaPorLinha {
+            get {
+                return ResourceManager.GetString("MensagensUmaPorLinha", resourceCulture);
+            }
+        }
+        
+        public static string Rodadas {
+            get {
+                return ResourceManager.GetString("Rodadas", resourceCulture);
+            }
+        }
+        
+        public static string Iniciar {
+            get {
+                return ResourceManager.GetString("Iniciar", resourceCulture);
+            }
+        }
+        
+        public static string LinksUmPorLinha {
+            get {
+                return ResourceManager.GetString("LinksUmPorLinha", resourceCulture);
+            }
+        }
+        
+        public static string NumerosUmPorLinha {
+            get {
+                return ResourceManager.GetString("NumerosUmPorLinha", resourceCulture);
+            }
+        }
+        
+        public static string UsarAlvos {
+            get {
+                return ResourceManager.GetString("UsarAlvos", resourceCulture);
+            }
+        }
+        
+        public static string Agendar {
+            get {
+                return ResourceManager.GetString("Agendar", resourceCulture);
+            }
+        }
+        
+        public static string Entrou {
+            get {
+                return ResourceManager.GetString("Entrou", resourceCulture);
+            }
+        }
+        
+        public static string Pendente {
+            get {
+                return ResourceManager.GetString("Pendente", resourceCulture);
+            }
+        }
+        
+        public static string PrecisaDuasContas {
+            get {
+                return ResourceManager.GetString("PrecisaDuasContas", resourceCulture);
+            }
+        }
     }
 }

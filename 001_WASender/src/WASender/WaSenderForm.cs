@@ -103,18 +103,22 @@ namespace WASender
 
         public void AbrirAquecedor()
         {
+            new Aquecedor(this).Show();
         }
 
         public void AbrirAquecedorGrupos()
         {
+            new AquecedorGrupos(this).Show();
         }
 
         public void EntrarGruposInternet()
         {
+            new EntrarGrupos(this).Show();
         }
 
         public void AbrirAgendamento()
         {
+            new Agendamento(this).Show();
         }
     }
 }
