@@ -46,7 +46,7 @@ namespace WASender.Tests
 
         public void Dispose()
         {
-            Page?.Run(() => { Utils.waSenderBrowser = null; Page.Web.Parent.Controls.Remove(Page.Web); Segunda.Dispose(); return Task.FromResult(true); });
+            Page?.Run(() => { Utils.waSenderBrowser = null; Page.Web.Parent?.Controls.Remove(Page.Web); Segunda.Dispose(); return Task.FromResult(true); });
         }
     }
 

@@ -108,7 +108,7 @@ namespace WASender.Tests
             page.Run(() => Ui(() =>
             {
                 var tab = new TabPage("Conta Um");
-                page.Web.Parent.Controls.Remove(page.Web);
+                page.Web.Parent?.Controls.Remove(page.Web);
                 tab.Controls.Add(page.Web);
                 browser.tabControl1.TabPages.Add(tab);
                 Utils.waSenderBrowser = browser;
@@ -145,7 +145,7 @@ namespace WASender.Tests
                 page.Run(() => Ui(() =>
                 {
                     Utils.waSenderBrowser = null;
-                    page.Web.Parent.Controls.Remove(page.Web);
+                    page.Web.Parent?.Controls.Remove(page.Web);
                     main.Close();
                     return true;
                 }));
