@@ -53,7 +53,7 @@ namespace WASender
             return contas;
         }
 
-        protected WebView2 ContaSelecionada() => Utils.waSenderBrowser?.tabControl1.SelectedTab?.Controls.OfType<WebView2>().FirstOrDefault();
+        protected WebView2 ContaSelecionada() => Utils.waSenderBrowser?.SelectedWebView;
 
         protected void Registrar(string conta, string destino, bool enviado, params object[] colunas)
         {

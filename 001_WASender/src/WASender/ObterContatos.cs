@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Microsoft.Web.WebView2.WinForms;
 
 namespace WASender
 {
@@ -28,7 +27,7 @@ namespace WASender
                 return;
             }
 
-            var webView = Utils.waSenderBrowser?.tabControl1.SelectedTab?.Controls.OfType<WebView2>().FirstOrDefault();
+            var webView = Utils.waSenderBrowser?.SelectedWebView;
             if (webView == null)
             {
                 MessageBox.Show(form, Strings.NenhumNavegadorAberto, Strings.Aviso);

@@ -7,7 +7,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Microsoft.Web.WebView2.WinForms;
 using WASender.Class;
 using WASender.enums;
 using WASender.Models;
@@ -72,7 +71,7 @@ namespace WASender
         public async Task Executar()
         {
             browser = Utils.waSenderBrowser;
-            var webView = browser?.tabControl1.SelectedTab?.Controls.OfType<WebView2>().FirstOrDefault();
+            var webView = browser?.SelectedWebView;
             if (webView == null)
             {
                 MessageBox.Show(this, Strings.NenhumNavegadorAberto, Strings.Aviso);

@@ -5,6 +5,7 @@
  */
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Web.WebView2.Core;
@@ -16,6 +17,9 @@ namespace WASender
     public class WaSenderBrowser : Form
     {
         public TabControl tabControl1 = new TabControl { Dock = DockStyle.Fill, Name = "tabControl1" };
+
+        /// <summary>The WebView2 of the selected account's tab.</summary>
+        public WebView2 SelectedWebView => tabControl1.SelectedTab?.Controls.OfType<WebView2>().FirstOrDefault();
         private readonly WaSenderForm waSenderForm;
 
         public WaSenderBrowser(WaSenderForm waSenderForm)
