@@ -95,7 +95,8 @@ namespace Microsoft.Web.WebView2.Core
         internal CoreWebView2(Control owner, string userDataFolder)
         {
             _owner = owner;
-            var service = ChromeDriverService.CreateDefaultService(Path.GetDirectoryName(Env("WEBVIEW2_CHROMEDRIVER", "/usr/bin/chromedriver")), Path.GetFileName(Env("WEBVIEW2_CHROMEDRIVER", "/usr/bin/chromedriver")));
+            string driverPath = Env("WEBVIEW2_CHROMEDRIVER", "/usr/bin/chromedriver");
+            var service = ChromeDriverService.CreateDefaultService(Path.GetDirectoryName(driverPath), Path.GetFileName(driverPath));
             service.HideCommandPromptWindow = true;
             service.SuppressInitialDiagnosticInformation = true;
             var options = new ChromeOptions { BinaryLocation = Env("WEBVIEW2_BROWSER", "/usr/bin/chromium") };
