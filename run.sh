@@ -4,7 +4,8 @@
 # stand-in, under Mono.
 cd "$(dirname "$0")"
 dotnet build WASender.csproj -nologo -v q || exit 1
-exec 3< <(python3 stubs/license-server/server.py 0)
+exec 3< <(exec python3 stubs/license-server/server.py 0)
+server=$!
 read -r port <&3
 printf '%s' "http://127.0.0.1:$port" | base64 > bin/Debug/net48/System.Log.dll
 # The chat client and its scripts: the stand-ins of stubs/whatsapp-web.
@@ -12,4 +13,4 @@ web="$PWD/stubs/whatsapp-web"
 sed -i -e "s|key=\"ChatUrl\" value=\"[^\"]*\"|key=\"ChatUrl\" value=\"file://$web/index.html\"|" \
        -e "s|key=\"ScriptFolder\" value=\"[^\"]*\"|key=\"ScriptFolder\" value=\"$web\"|" bin/Debug/net48/WASender.exe.config
 MONO_IOMAP=all mono bin/Debug/net48/WASender.exe "$@"
-kill %% 2>/dev/null; pkill -f "license-server/server.py 0" 2>/dev/null
+kill "$server" 2>/dev/null

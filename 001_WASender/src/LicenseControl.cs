@@ -46,6 +46,7 @@ public class LicenseControl
                     var rd = new StreamReader(httpWebResponse.GetResponseStream());
 
                     var ret = rd.ReadToEnd();
+                    rd.Close(); httpWebResponse.Close();
                     ret = ret.Replace("\"", string.Empty);
                     ret = ret.Trim(new char[1] { '{' });
                     ret = ret.Trim(new char[1] { '}' });
@@ -105,6 +106,7 @@ public class LicenseControl
                 var rd = new StreamReader(httpWebResponse.GetResponseStream());
 
                 var ret = rd.ReadToEnd();
+                rd.Close(); httpWebResponse.Close();
                 ret = ret.Replace("\"", string.Empty);
                 ret = ret.Trim(new char[1] { '{' });
                 ret = ret.Trim(new char[1] { '}' });

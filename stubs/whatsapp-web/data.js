@@ -11,9 +11,9 @@ window.WA_DATA = {
       ],
       chats: [
         { id: "5511911112222@c.us", name: "Ana", unreadCount: 2, messages: [
+          { id: "p1", type: "poll_creation", pollName: "Almoço?", fromMe: true, votes: [ { name: "Sim", selectedBy: ["5511911112222@c.us"] }, { name: "Não", selectedBy: [] } ] },
           { id: "m1", body: "Oi", fromMe: false, type: "chat" },
-          { id: "m2", body: "Tudo bem?", fromMe: false, type: "chat" },
-          { id: "p1", type: "poll_creation", pollName: "Almoço?", fromMe: true, votes: [ { name: "Sim", selectedBy: ["5511911112222@c.us"] }, { name: "Não", selectedBy: [] } ] } ] },
+          { id: "m2", body: "Tudo bem?", fromMe: false, type: "chat" } ] },
         { id: "120363000000000001@g.us", name: "Vendas", unreadCount: 0, messages: [] }
       ],
       groups: [

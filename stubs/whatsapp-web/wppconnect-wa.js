@@ -49,7 +49,8 @@
   function msgModel(c, m) {
     return { id: { _serialized: m.id, fromMe: !!m.fromMe, remote: c.id }, body: m.body, type: m.type || 'chat',
       pollName: m.pollName, from: m.fromMe ? acc.number + '@c.us' : c.id, to: m.fromMe ? c.id : acc.number + '@c.us',
-      isGroupMsg: c.id.indexOf('@g.us') > 0, t: m.t || 0, ack: 1, caption: m.caption, filename: m.filename };
+      isGroupMsg: c.id.indexOf('@g.us') > 0, t: m.t || 0,
+      isNewMsg: !m.fromMe && c.messages.indexOf(m) >= c.messages.length - (c.unreadCount || 0), ack: 1, caption: m.caption, filename: m.filename };
   }
   function participant(n, g) {
     return { id: wid(n), isAdmin: g.admins.indexOf(n) >= 0, isSuperAdmin: g.owner === n, contact: { pushname: contactName(n) } };
@@ -179,7 +180,11 @@
         return later(acc.groups.filter(function (g) { return g.participants.indexOf(acc.number) >= 0; })
           .map(function (g) { return { id: wid(g.id), name: g.subject, subject: g.subject, groupMetadata: groupModel(g) }; }));
       },
-      get: function (id) { var g = group(id); return later({ id: wid(g.id), name: g.subject, groupMetadata: groupModel(g) }); },
+      get: function (id) {
+        var g = group(id);
+        return later({ id: wid(g.id), name: g.subject, groupMetadata: groupModel(g),
+          canSend: g.participants.indexOf(acc.number) >= 0 && (!g.announce || g.admins.indexOf(acc.number) >= 0) });
+      },
       getParticipants: function (id) { var g = group(id); return later(g.participants.map(function (n) { return participant(n, g); })); },
       addParticipants: function (id, numbers) {
         var g = group(id), result = {};
@@ -219,6 +224,10 @@
     labels: {
       getAllLabels: function () {
         return later(acc.labels.map(function (l) { return { id: l.id, name: l.name, color: l.color, hexColor: l.color, count: l.chats.length }; }));
+      },
+      getChatsByLabel: function (labelId) {
+        var l = acc.labels.filter(function (x) { return x.id === String(labelId); })[0];
+        return later((l ? l.chats : []).map(function (id) { return { number: user(id), name: (chatOf(id, false) || {}).name || user(id) }; }));
       }
     },
     blocklist: {
@@ -232,7 +241,13 @@
     },
     whatsapp: {
       ChatStore: { getModelsArray: function () { return acc.chats.map(chatModel); }, get: function (id) { var c = chatOf(id, false); return c ? chatModel(c) : undefined; } },
-      LabelStore: { getModelsArray: function () { return acc.labels.map(function (l) { return { id: l.id, name: l.name, hexColor: l.color, count: l.chats.length }; }); } }
+      LabelStore: {
+        getModelsArray: function () { return acc.labels.map(function (l) { return { id: l.id, name: l.name, hexColor: l.color, count: l.chats.length }; }); },
+        get: function (id) {
+          var l = acc.labels.filter(function (x) { return x.id === String(id); })[0];
+          return l && { id: l.id, name: l.name, labelItemCollection: { _models: l.chats.map(function (c) { return { parentType: 'Chat', parentId: wid(c) }; }) } };
+        }
+      }
     }
   };
   true;

@@ -55,13 +55,16 @@ namespace WASender.Tests
         [Fact]
         public void CheckLicense_RefusedByServer_WritesNoLicenceFile()
         {
-            using (var boxes = new ModalBoxes())
-            {
-                var result = LicenseControl.CheckLicense("ANY-KEY", "Cliente");
-                Assert.False(result.ContainsKey("LicencaValida"));
-                Assert.True(result.ContainsKey("false1"));
-                Assert.Contains("problema na ativação", boxes.All);
-            }
+            // Repeated in one process, as the periodic check does: each answer must come back
+            // at once, not after the connections of the earlier ones time out.
+            for (int i = 0; i < 4; i++)
+                using (var boxes = new ModalBoxes())
+                {
+                    var result = LicenseControl.CheckLicense("ANY-KEY", "Cliente");
+                    Assert.False(result.ContainsKey("LicencaValida"));
+                    Assert.True(result.ContainsKey("false1"));
+                    Assert.Contains("problema na ativação", boxes.All);
+                }
             Assert.False(File.Exists(LicenseConstants.licenseFilePath));
         }
 
@@ -117,6 +120,19 @@ namespace WASender.Tests
             Assert.Contains("2.4.0", prompt);
             Assert.Contains("installed 2.3.1", prompt);
             Assert.Null(Prompted("2.3.1"));
+        }
+
+        [Fact]
+        public void CheckForUpdates_LogsToTheProgramsLog_FromTheStart()
+        {
+            // NLog reads its configuration itself, so the update check's logger writes before
+            // anything else has set logging up.
+            string log = Path.Combine(Config.GetDataFolder(), "WASender.log");
+            long before = File.Exists(log) ? new FileInfo(log).Length : 0;
+            NLog.LogManager.Configuration = null;
+            UpdateConfig.CheckForUpdates();
+            NLog.LogManager.Flush();
+            Assert.Contains("|WASender.UpdateConfig|Checking for application updates", File.ReadAllText(log).Substring((int)before));
         }
     }
 }

@@ -42,6 +42,8 @@ namespace WASender.Tests
             Assert.Equal("\"location\"", LastMessage(chat, "type"));
             Assert.True(page.Run(() => WPPHelperPort.SendsendVCardContactMessage(page.Web, to, "5511911112222", "Ana")));
             Assert.Equal("\"vcard\"", LastMessage(chat, "type"));
+            Assert.True(page.Run(() => WPPHelperPort.sendCreatePollMessageToNumberSync(page.Web, to, new { name = "Entrega?", options = new object[] { "Sim" } })));
+            Assert.Equal("\"Entrega?\"", LastMessage(chat, "pollName"));
 
             Task.Run(() => WPPHelperPort.sendCreatePollMessageToGroup(page.Web, "120363000000000001@g.us", new { name = "Reunião?", options = new object[] { "Sim", "Não" } })).Wait();
             Assert.Equal("[\"Reunião?\",[\"Sim\",\"Não\"]]", page.Eval(
@@ -111,6 +113,20 @@ namespace WASender.Tests
         }
 
         [Fact]
+        public void OwnedGroupsCanSendBlockedCommonGroupsAndLabels_FollowTheAccount()
+        {
+            var owned = page.Run(() => WPPHelperPort.getMyOwnedGroups(page.Web));
+            Assert.Equal("Vendas", owned.Single().GroupName);
+            // Avisos is admins-only and this account is not its admin.
+            Assert.True(Task.Run(() => WPPHelperPort.GetGroup__x_canSend(page.Web, "120363000000000001@g.us")).Result);
+            Assert.False(Task.Run(() => WPPHelperPort.GetGroup__x_canSend(page.Web, "120363000000000002@g.us")).Result);
+            Assert.False(Task.Run(() => WPPHelperPort.GetGroup__x_canSend(page.Web, "120363000000999999@g.us")).Result);
+            Assert.Contains("5531955556666", Newtonsoft.Json.JsonConvert.SerializeObject(page.Run(() => WPPHelperPort.getBlockedContacts(page.Web))));
+            Assert.Contains("120363000000000001@g.us", Newtonsoft.Json.JsonConvert.SerializeObject(page.Run(() => WPPHelperPort.getCommonGroups(page.Web, "5511911112222"))));
+            Assert.Contains(page.Run(() => WPPHelperPort.getAlChatsWithLabel(page.Web, "1")), c => c.Number == "5511911112222");
+        }
+
+        [Fact]
         public void Communities_WaitForTheScriptToFinish()
         {
             Assert.Equal("Comunidade Centro", page.Run(() => WPPHelperPort.getMyCommunities(page.Web)).Single().GroupName);
@@ -169,6 +185,19 @@ namespace WASender.Tests
             Assert.Contains(WAPIHelperPort.getMyContacts(driver), c => c.Number == "5511911112222");
             Assert.Equal(1, WAPIHelperPort.validateNumberInt(driver, "5531955556666"));
             Assert.Equal(0, WAPIHelperPort.validateNumberInt(driver, "5599000000000"));
+        }
+
+        [Fact]
+        public void UnreadLabelsOwnedGroupsCanSendAndPolls_FollowTheAccount()
+        {
+            Assert.Equal(new[] { "Oi", "Tudo bem?" }, WAPIHelperPort.GetAllUnreadMessages2(driver).Select(m => m.body));
+            Assert.Equal("5511911112222", WAPIHelperPort.getAlChatsWithLabel(driver, "1").Single().Number);
+            Assert.Equal("Vendas", WAPIHelperPort.getMyOwnedGroups(driver).Single().GroupName);
+            Assert.True(WAPIHelperPort.GetGroup__x_canSend(driver, "120363000000000001@g.us"));
+            Assert.False(WAPIHelperPort.GetGroup__x_canSend(driver, "120363000000000002@g.us"));
+            WAPIHelperPort.sendCreatePollMessageToNumber(driver, "5521933334444", new { name = "Entrega?", options = new[] { "Sim", "Não" } });
+            Assert.Equal("Entrega?", ((OpenQA.Selenium.IJavaScriptExecutor)driver).ExecuteScript(
+                "return WA_ACCOUNT.chats.find(c => c.id === '5521933334444@c.us').messages.slice(-1)[0].pollName"));
         }
 
         [Fact]

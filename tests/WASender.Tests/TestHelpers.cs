@@ -79,8 +79,6 @@ namespace WASender.Tests
             // The public-IP lookup goes to the stand-in too, so nothing leaves this machine.
             previousProxy = WebRequest.DefaultWebProxy;
             WebRequest.DefaultWebProxy = new WebProxy(Url, true);
-            // LicenseControl leaves its responses open; each test run makes more than the default two.
-            ServicePointManager.DefaultConnectionLimit = 100;
         }
 
         private readonly IWebProxy previousProxy;

@@ -1,27 +1,15 @@
 /*
- * Writes the program's log through NLog to WASender.log in the program's data folder.
+ * Writes the program's log through NLog to WASender.log in the program's data folder (NLog.config).
  */
 using System;
-using System.IO;
 using NLog;
 
 namespace WASender
 {
     public static class NLogHelper
     {
-        private static readonly Logger _logger = CreateLogger();
-
-        private static Logger CreateLogger()
-        {
-            if (LogManager.Configuration == null)
-            {
-                var config = new NLog.Config.LoggingConfiguration();
-                var file = new NLog.Targets.FileTarget("file") { FileName = Path.Combine(Config.GetDataFolder(), "WASender.log") };
-                config.AddRuleForAllLevels(file);
-                LogManager.Configuration = config;
-            }
-            return LogManager.GetLogger("WASender");
-        }
+        // NLog.config beside the program sends every logger to WASender.log.
+        private static readonly Logger _logger = LogManager.GetLogger("WASender");
 
         public static void Info(string message) => _logger.Info(message);
 

@@ -1229,11 +1229,19 @@ namespace WASender
         }
 
         /// <summary>
-        /// Returns the same list as getMyGroupsSync; no ownership filter is applied here.
+        /// Lists the groups whose owner is the signed-in account.
         /// </summary>
         public static List<WAPI_GroupModel> getMyOwnedGroups(IWebDriver driver)
         {
-            return getMyGroupsSync(driver);
+            string script = @"
+                var callback = arguments[arguments.length - 1];
+                var me = WPP.conn.getMyUserId()._serialized;
+                WPP.group.getAllGroups().then(groups => callback(JSON.stringify(groups
+                    .filter(g => g.groupMetadata && g.groupMetadata.owner && g.groupMetadata.owner._serialized === me)
+                    .map(g => ({ GroupId: g.id._serialized, GroupName: g.name || g.subject || '' })))), () => callback('[]'));
+            ";
+            driver.Manage().Timeouts().AsynchronousJavaScript = TimeSpan.FromSeconds(30);
+            return JsonConvert.DeserializeObject<List<WAPI_GroupModel>>(((IJavaScriptExecutor)driver).ExecuteAsyncScript(script)?.ToString() ?? "[]");
         }
 
         /// <summary>
@@ -1752,14 +1760,31 @@ namespace WASender
             catch { return false; }
         }
 
+        /// <summary>
+        /// Sends a poll (an object with name and options, either case) through
+        /// WPP.chat.sendCreatePollMessage, as WPPHelperPort does.
+        /// </summary>
         public static void sendCreatePollMessageToGroup(IWebDriver driver, string groupId, object poll) 
         {
-            NLogHelper.Warn("Poll sending not implemented in port version");
+            try
+            {
+                var pollType = poll.GetType();
+                string name = (pollType.GetProperty("name") ?? pollType.GetProperty("Name"))?.GetValue(poll)?.ToString() ?? "Poll";
+                var options = (pollType.GetProperty("options") ?? pollType.GetProperty("Options"))?.GetValue(poll) as IEnumerable<object> ?? new object[0];
+                string script = @"
+                    var callback = arguments[arguments.length - 1];
+                    WPP.chat.sendCreatePollMessage(" + JsString(groupId) + ", " + JsString(name) + ", " + JsonConvert.SerializeObject(options.Select(o => o?.ToString() ?? "")) + @")
+                        .then(() => callback('true'), () => callback('false'));
+                ";
+                driver.Manage().Timeouts().AsynchronousJavaScript = TimeSpan.FromSeconds(30);
+                ((IJavaScriptExecutor)driver).ExecuteAsyncScript(script);
+            }
+            catch (Exception ex) { NLogHelper.Error($"sendCreatePollMessageToGroup error: {ex.Message}", ex); }
         }
         
         public static void sendCreatePollMessageToNumber(IWebDriver driver, string number, object poll)
         {
-            NLogHelper.Warn("Poll sending not implemented in port version");
+            sendCreatePollMessageToGroup(driver, number.Contains("@") ? number : number + "@c.us", poll);
         }
 
         /// <summary>

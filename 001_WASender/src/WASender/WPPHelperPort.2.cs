@@ -603,9 +603,10 @@ namespace WASender
 
         /// <summary>
         /// Runs WPP.group.get for the group and turns the script's output into a bool. The return
-        /// value is true when the returned text contains "true" or is null, and when any exception
-        /// is thrown. The script itself returns 'true' if WPP is unavailable or the lookup throws,
-        /// and 'false' only when the lookup finds nothing.
+        /// value is true when the returned text contains "true" or is null, and false when any
+        /// exception is thrown. The script itself returns 'true' if WPP is unavailable, 'false' when
+        /// the lookup throws or finds nothing, and otherwise whether I am a member and, in an
+        /// admins-only (announce) group, an admin.
         /// </summary>
         public static bool GetGroup__x_canSend(WebView2 webView, string groupId)
         {
@@ -635,14 +636,15 @@ namespace WASender
                             
                             if (typeof WPP !== 'undefined' && WPP.isReady && WPP.group && WPP.group.get) {{
                                 var group = await WPP.group.get('{escapedGroupId}');
-                                // Check if we can send messages - look for announce property
                                 // If announce is true and we're not admin, we can't send
-                                return group ? 'true' : 'false';
+                                var me = WPP.conn.getMyUserId()._serialized;
+                                var mine = group && (await WPP.group.getParticipants('{escapedGroupId}')).find(p => p.id._serialized === me);
+                                return mine && (!group.groupMetadata.announce || mine.isAdmin) ? 'true' : 'false';
                             }}
                             return 'true'; // Default to allowing if we can't check
                         }} catch (e) {{
                             console.error('GetGroup__x_canSend error:', e);
-                            return 'true';
+                            return 'false';
                         }}
                     }})();
                 ";
@@ -655,7 +657,7 @@ namespace WASender
             }
             catch
             {
-                return true;
+                return false;
             }
         }
 

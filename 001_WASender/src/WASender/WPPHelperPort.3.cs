@@ -350,11 +350,16 @@ namespace WASender
         }
 
         /// <summary>
-        /// Get my owned groups
+        /// Get my owned groups: those whose owner is the signed-in account
         /// </summary>
         public static async Task<List<WAPI_GroupModel>> getMyOwnedGroups(WebView2 webView)
         {
-            return await getMyGroups(webView);
+            string result = await ExecuteScriptAwaitAsync(webView, @"(async function() {
+                var me = WPP.conn.getMyUserId()._serialized;
+                return (await WPP.group.getAllGroups()).filter(g => g.groupMetadata && g.groupMetadata.owner && g.groupMetadata.owner._serialized === me)
+                    .map(g => ({ GroupId: g.id._serialized, GroupName: g.name || g.subject || '' }));
+            })()");
+            return JsonConvert.DeserializeObject<List<WAPI_GroupModel>>(result) ?? new List<WAPI_GroupModel>();
         }
 
         /// <summary>

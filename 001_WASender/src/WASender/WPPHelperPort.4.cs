@@ -895,7 +895,7 @@ namespace WASender
                             if (typeof WPP !== 'undefined' && WPP.isReady && WPP.blocklist && WPP.blocklist.all) {
                                 var blocked = await WPP.blocklist.all();
                                 window.__blockedResult = JSON.stringify(blocked.map(b => ({
-                                    id: b.id._serialized || b.id || b,
+                                    id: b.id?._serialized || b.id || b,
                                     number: b.id?.user || ''
                                 })));
                                 window.__blockedStatus = 'done';
@@ -964,7 +964,7 @@ namespace WASender
                             if (typeof WPP !== 'undefined' && WPP.isReady && WPP.contact && WPP.contact.getCommonGroups) {
                                 var groups = await WPP.contact.getCommonGroups('" + HttpUtility.JavaScriptStringEncode(cleanContactId) + @"');
                                 window.__commonGroupsResult = JSON.stringify(groups.map(g => ({
-                                    id: g.id._serialized || g.id,
+                                    id: g.id?._serialized || g.id || g,
                                     name: g.name || g.formattedTitle || ''
                                 })));
                             } else {

@@ -829,7 +829,7 @@ namespace WASender
         /// </summary>
         public static async Task<bool> sendCreatePollMessageToNumberSync(WebView2 webView, string number, object poll)
         {
-            return false;
+            return await Task.Run(() => SendPoll(webView, number?.Contains("@") ?? false ? number : number + "@c.us", poll));
         }
 
         /// <summary>
@@ -837,6 +837,7 @@ namespace WASender
         /// </summary>
         public static void sendCreatePollMessageToNumber(WebView2 webView, string number, object poll)
         {
+            SendPoll(webView, number?.Contains("@") ?? false ? number : number + "@c.us", poll);
         }
 
         /// <summary>

@@ -387,6 +387,13 @@ namespace WASender {
         /// Create and send poll message to a group
         /// </summary>
         public static void sendCreatePollMessageToGroup(WebView2 webView, string groupId, object poll) {
+            SendPoll(webView, groupId, poll);
+        }
+
+        /// <summary>
+        /// Create and send poll message to a chat; true when the library sent it
+        /// </summary>
+        private static bool SendPoll(WebView2 webView, string groupId, object poll) {
             // poll is an object with Name and Options properties
             try {
                 // Use reflection to get poll properties
@@ -435,12 +442,12 @@ namespace WASender {
                         }}
                     }})();
                 ";
-                // Blocks until the script run completes. The reply is ignored, so the caller gets
-                // no success signal.
+                // Blocks until the script run completes.
                 var task = ExecuteScriptAwaitAsync(webView, script);
                 task.Wait();
+                return task.Result == "true";
             }
-            catch (Exception ex) { NLogHelper.Error($"sendCreatePollMessageToGroup error: {ex.Message}", ex); }
+            catch (Exception ex) { NLogHelper.Error($"sendCreatePollMessageToGroup error: {ex.Message}", ex); return false; }
         }
 
         /// <summary>
