@@ -18,6 +18,10 @@ namespace WASender
         /// <summary>The folder of the injected scripts (setting ScriptFolder; default: the program's folder).</summary>
         public static string ScriptFolder = string.IsNullOrEmpty(ConfigurationManager.AppSettings["ScriptFolder"]) ? AppDomain.CurrentDomain.BaseDirectory : ConfigurationManager.AppSettings["ScriptFolder"];
 
+        /// <summary>Chrome mode: chromedriver's folder and the browser's file (settings ChromeDriverFolder, ChromeBinary; empty: Selenium's own lookup).</summary>
+        public static string ChromeDriverFolder = ConfigurationManager.AppSettings["ChromeDriverFolder"] ?? "";
+        public static string ChromeBinary = ConfigurationManager.AppSettings["ChromeBinary"] ?? "";
+
         public static string GetDataFolder()
         {
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), AppName);

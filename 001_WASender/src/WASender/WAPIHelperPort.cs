@@ -982,7 +982,8 @@ namespace WASender
 
         /// <summary>
         /// Maps every chat, groups included, to a WAPI_ContactModel without filtering or
-        /// de-duplication. Number is the id's user part, or the text before '@'. Name comes from
+        /// de-duplication. Number is a group's full id, else the id's user part, or the text
+        /// before '@'. Name comes from
         /// the chat name, then the contact's name or pushname, and is otherwise ''.
         /// </summary>
         public static List<WAPI_ContactModel> getAllChats(IWebDriver driver)
@@ -1001,7 +1002,7 @@ namespace WASender
                             if (typeof WPP !== 'undefined' && WPP.isReady && WPP.chat && WPP.chat.list) {
                                 var chats = await WPP.chat.list();
                                 var result = chats.map(c => ({
-                                    Number: c.id.user || (c.id._serialized || '').split('@')[0],
+                                    Number: c.isGroup ? c.id._serialized : c.id.user || (c.id._serialized || '').split('@')[0],
                                     Name: c.name || c.contact?.name || c.contact?.pushname || '',
                                     ProfilePic: ''
                                 }));

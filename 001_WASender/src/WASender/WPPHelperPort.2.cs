@@ -528,8 +528,8 @@ namespace WASender
 
         /// <summary>
         /// Lists every chat (people and groups alike) as WAPI_ContactModel items with only number
-        /// and Name filled in. For each chat, number is id.user, or the full serialized id when
-        /// there is no user part, and Name falls back to formattedTitle and then to an empty
+        /// and Name filled in. For each chat, number is id.user, or the full serialized id for a
+        /// group or when there is no user part, and Name falls back to formattedTitle and then to an empty
         /// string. Unlike the two methods above, the script always sets the status to 'done', uses
         /// '[]' for every failure, and nothing is logged on the C# side.
         /// </summary>
@@ -554,7 +554,7 @@ namespace WASender
                             if (typeof WPP !== 'undefined' && WPP.isReady && WPP.chat && WPP.chat.list) {
                                 var chats = await WPP.chat.list();
                                 var mapped = chats.map(c => ({
-                                    number: c.id.user || c.id._serialized,
+                                    number: c.isGroup ? c.id._serialized : c.id.user || c.id._serialized,
                                     Name: c.name || c.formattedTitle || ''
                                 }));
                                 window.__allChatsResult = JSON.stringify(mapped);

@@ -31,7 +31,8 @@ namespace WASender
             btnNovaConta.Click += async (s, e) => await AdicionarConta();
             Controls.Add(tabControl1);
             Controls.Add(btnNovaConta);
-            FormClosed += (s, e) => Utils.waSenderBrowser = null;
+            // Its accounts leave dgIdTab with it.
+            FormClosed += (s, e) => { Utils.waSenderBrowser = null; waSenderForm.dgIdTab.Rows.Clear(); };
         }
 
         /// <summary>Opens a tab for another account and waits until it is signed in and ready.</summary>

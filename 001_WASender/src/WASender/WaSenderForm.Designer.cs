@@ -258,35 +258,37 @@ namespace WASender
             // 
             this.colId.HeaderText = "ID";
             this.colId.Name = "colId";
-            this.colId.Width = 40;
+            this.colId.Width = 24;
             // 
             // colConta
             // 
             this.colConta.HeaderText = "Conta";
             this.colConta.Name = "colConta";
+            this.colConta.Width = 62;
             // 
             // colStatus
             // 
             this.colStatus.HeaderText = "Status";
             this.colStatus.Name = "colStatus";
-            this.colStatus.Width = 50;
+            this.colStatus.Width = 42;
             // 
             // colEnviadas
             // 
             this.colEnviadas.HeaderText = "Enviadas";
             this.colEnviadas.Name = "colEnviadas";
-            this.colEnviadas.Width = 30;
+            this.colEnviadas.Width = 40;
             // 
             // colErros
             // 
             this.colErros.HeaderText = "Erros";
             this.colErros.Name = "colErros";
-            this.colErros.Width = 30;
+            this.colErros.Width = 32;
             // 
             // colTelefone
             // 
             this.colTelefone.HeaderText = "Número";
             this.colTelefone.Name = "colTelefone";
+            this.colTelefone.Width = 96;
             // 
             // pictureBola
             // 

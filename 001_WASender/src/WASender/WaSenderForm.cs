@@ -76,14 +76,28 @@ namespace WASender
             {
                 if (driver != null)
                     return;
-                var service = ChromeDriverService.CreateDefaultService();
-                var options = new ChromeOptions();
-                options.AddArgument("--user-data-dir=" + Config.GetChromeProfileFolder());
-                driver = new ChromeDriver(service, options);
-                driver.Navigate().GoToUrl(Config.ChatUrl);
-                while (!WAPIHelperPort.isWaInited(driver))
-                    await System.Threading.Tasks.Task.Delay(1000);
-                WAPIHelperPort.injectWapi(driver, Config.ScriptFolder);
+                try
+                {
+                    var service = Config.ChromeDriverFolder == "" ? ChromeDriverService.CreateDefaultService() : ChromeDriverService.CreateDefaultService(Config.ChromeDriverFolder);
+                    var options = new ChromeOptions();
+                    if (Config.ChromeBinary != "")
+                        options.BinaryLocation = Config.ChromeBinary;
+                    options.AddArgument("--user-data-dir=" + Config.GetChromeProfileFolder());
+                    // Chromium refuses its sandbox to the root user.
+                    if (Environment.UserName == "root")
+                        options.AddArgument("--no-sandbox");
+                    driver = new ChromeDriver(service, options);
+                    driver.Navigate().GoToUrl(Config.ChatUrl);
+                    while (!WAPIHelperPort.isWaInited(driver))
+                        await System.Threading.Tasks.Task.Delay(1000);
+                    WAPIHelperPort.injectWapi(driver, Config.ScriptFolder);
+                }
+                catch (Exception ex)
+                {
+                    driver?.Quit();
+                    driver = null;
+                    MessageBox.Show(this, ex.Message, Strings.Aviso);
+                }
                 return;
             }
             if (Utils.waSenderBrowser == null)
