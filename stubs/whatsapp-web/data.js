@@ -34,7 +34,9 @@ window.WA_DATA = {
       chats: [],
       groups: [
         { id: "120363000000000001@g.us", subject: "Vendas", desc: "Grupo de vendas", announce: false, inviteCode: "CONVITEVENDAS",
-          participants: ["5511900000001", "5511900000002"], admins: ["5511900000001"], owner: "5511900000001" }
+          participants: ["5511900000001", "5511900000002"], admins: ["5511900000001"], owner: "5511900000001" },
+        { id: "120363000000000004@g.us", subject: "Equipe", desc: "", announce: false, inviteCode: "CONVITEEQUIPE",
+          participants: ["5511900000002"], admins: ["5511900000002"], owner: "5511900000002" }
       ],
       communities: [], labels: [], blocked: []
     }

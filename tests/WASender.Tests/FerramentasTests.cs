@@ -103,7 +103,20 @@ namespace WASender.Tests
         }
 
         [Fact]
-        public void Scheduled_DueNowIsSent_FutureIsNot()
+        public void GroupWarmUp_WithoutText_ShowsTheNotice()
+        {
+            var tool = Ui(() => new AquecedorGrupos(contas.Main) { intervaloSegundos = 0 });
+            page.Run(() => tool.CarregarGrupos().ContinueWith(t => true));
+            Ui(() => { tool.listGrupos.SetItemChecked(0, true); return true; });
+            using (var boxes = new ModalBoxes())
+            {
+                page.Run(() => tool.Executar().ContinueWith(t => t.Exception));
+                Assert.Contains(Strings.PrecisaDuasContas, boxes.All);
+            }
+        }
+
+        [Fact]
+        public void Scheduled_DueNowIsSentAfterTheWindowCloses_FutureIsNot()
         {
             var tool = Ui(() => new Agendamento(contas.Main));
             Ui(() =>
@@ -116,13 +129,14 @@ namespace WASender.Tests
                 tool.txtTexto.Text = "5521933334444";
                 tool.dtpQuando.Value = DateTime.Now.AddHours(1);
                 tool.Executar();
+                tool.Close();
                 return true;
             });
-            page.Run(() => tool.EnviarVencidos().ContinueWith(t => true));
+            for (int i = 0; i < 20 && Agendamento.pendentes.Last(p => p[1] == "5511911112222")[3] == Strings.Pendente; i++)
+                System.Threading.Thread.Sleep(500);
             Assert.Equal(Strings.Feito, Agendamento.pendentes.Last(p => p[1] == "5511911112222")[3]);
             Assert.Equal(Strings.Pendente, Agendamento.pendentes.Last(p => p[1] == "5521933334444")[3]);
             Assert.Equal("\"Lembrete\"", Ultima(page.Web, "5511911112222@c.us"));
-            Ui(() => { tool.Close(); return true; });
         }
     }
 }

@@ -117,7 +117,8 @@ namespace WASender.Tests
         {
             var owned = page.Run(() => WPPHelperPort.getMyOwnedGroups(page.Web));
             Assert.Equal("Vendas", owned.Single().GroupName);
-            // Avisos is admins-only and this account is not its admin.
+            // Avisos is admins-only and this account is not its admin (another test makes it one).
+            page.Eval("WA_ACCOUNT.groups[1].admins = ['5511911112222']");
             Assert.True(Task.Run(() => WPPHelperPort.GetGroup__x_canSend(page.Web, "120363000000000001@g.us")).Result);
             Assert.False(Task.Run(() => WPPHelperPort.GetGroup__x_canSend(page.Web, "120363000000000002@g.us")).Result);
             Assert.False(Task.Run(() => WPPHelperPort.GetGroup__x_canSend(page.Web, "120363000000999999@g.us")).Result);

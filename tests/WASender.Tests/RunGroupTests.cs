@@ -77,6 +77,25 @@ namespace WASender.Tests
         }
 
         [Fact]
+        public void EveryControlShows_AndGridTextIsReadable()
+        {
+            Click("mBoxLoopTempo");
+            Get<CheckBox>("chkMencionarTodosNoGrupo").Visible = true;
+            var shown = run.Controls.Cast<Control>().Where(c => c.Visible).ToList();
+            foreach (var c in shown)
+            {
+                Assert.True(run.ClientRectangle.Contains(c.Bounds), c.Name);
+                Assert.DoesNotContain(shown, o => o != c && o.Bounds.IntersectsWith(c.Bounds));
+            }
+            // The first commit's CellPainting handler paints the text black, then the grid's colours.
+            var grid = Get<DataGridView>("gridStatus");
+            grid.Rows.Add("120363000000000001@g.us", "Vendas", "");
+            grid.DrawToBitmap(new System.Drawing.Bitmap(grid.Width, grid.Height), grid.ClientRectangle);
+            Assert.InRange(grid.DefaultCellStyle.BackColor.GetBrightness(), 0.5, 1);
+            Assert.InRange(grid.ColumnHeadersDefaultCellStyle.BackColor.GetBrightness(), 0.5, 1);
+        }
+
+        [Fact]
         public void OnOffGradualAndExtras_WithTheirNotices()
         {
             Get<CheckBox>("optOnOff").Checked = true;
@@ -150,6 +169,79 @@ namespace WASender.Tests
                     return true;
                 }));
             }
+        }
+    }
+
+    // Two signed-in accounts: the account options choose who sends.
+    [Collection("page"), Trait("run", "page")]
+    public class RunGroupAccountTests : IClassFixture<DuasContasFixture>
+    {
+        private const string Vendas = "120363000000000001@g.us", Equipe = "120363000000000004@g.us";
+        private readonly ChatPage page;
+        private readonly DuasContasFixture contas;
+
+        public RunGroupAccountTests(PageFixture fixture, DuasContasFixture contas)
+        {
+            page = fixture.Page;
+            contas.Iniciar(page);
+            this.contas = contas;
+        }
+
+        private T Ui<T>(Func<T> f) => page.Run(() => Task.FromResult(f()));
+
+        private RunGroup Campanha(string mensagem, params string[] grupos) => Ui(() =>
+        {
+            Utils.waSenderBrowser.tabControl1.SelectedIndex = 0;
+            contas.Main.gridTargets.Rows.Clear();
+            foreach (var grupo in grupos)
+                contas.Main.gridTargets.Rows.Add(grupo, grupo);
+            Reflect.Field<TextBox>(contas.Main, "txtMessage1").Text = mensagem;
+            var run = new RunGroup(contas.Main);
+            Reflect.Field<NumericUpDown>(run, "numDelay").Value = 0;
+            return run;
+        });
+
+        private bool Executar(RunGroup run) => page.Run(() => run.Executar().ContinueWith(t => t.Exception == null));
+
+        private string Ultima(Microsoft.Web.WebView2.WinForms.WebView2 web, string chat) =>
+            page.Run(() => web.ExecuteScriptAsync($"(WA_ACCOUNT.chats.find(c => c.id === '{chat}') || {{messages: [{{}}]}}).messages.slice(-1)[0].body || null"));
+
+        [Fact]
+        public void ChangingTabs_SendsFromTheAccountsInTurn_AndANewPressSkipsTheRowsDone()
+        {
+            var run = Campanha("Rodízio", Vendas, Equipe);
+            Ui(() => Reflect.Field<CheckBox>(run, "chkMudarAba").Checked = true);
+            Assert.True(Executar(run));
+            Assert.Equal("\"Rodízio\"", Ultima(page.Web, Vendas));
+            Assert.Equal("\"Rodízio\"", Ultima(contas.Segunda, Equipe));
+            Assert.Equal(new[] { "Conta Dois", "Conta Um" }, BDExclusaoRun.ListarHistorico().Take(2).Select(l => l[1]));
+            Assert.Equal("Conta Dois", Ui(() => Utils.waSenderBrowser.tabControl1.SelectedTab.Text));
+
+            Ui(() => Reflect.Field<TextBox>(contas.Main, "txtMessage1").Text = "De novo");
+            Assert.True(Executar(run));
+            Assert.Equal("\"Rodízio\"", Ultima(page.Web, Vendas));
+            Ui(() => Reflect.Field<CheckBox>(run, "mBoxSuccessNovamente").Checked = true);
+            Assert.True(Executar(run));
+            Assert.Equal("\"De novo\"", Ultima(page.Web, Vendas));
+        }
+
+        [Fact]
+        public void SearchInOtherAccount_SendsFromTheOneThatCan_AndAnEmptyCountIsOnePass()
+        {
+            var run = Campanha("Só a Conta Dois", Equipe);
+            Ui(() =>
+            {
+                Reflect.Field<CheckBox>(run, "chkBuscarGrupoOutraConta").Checked = true;
+                Reflect.Field<CheckBox>(run, "chkTrocaDeAbas").Checked = true;
+                Reflect.Field<CheckBox>(run, "mBoxLoopQTD").Checked = true;
+                return Reflect.Field<TextBox>(run, "txtLoopQTD").Text = "";
+            });
+            Assert.True(Executar(run));
+            Assert.Equal("\"Só a Conta Dois\"", Ultima(contas.Segunda, Equipe));
+            Assert.Equal("Conta Dois", BDExclusaoRun.ListarHistorico().First()[1]);
+            Assert.Equal("Conta Um", Ui(() => Utils.waSenderBrowser.tabControl1.SelectedTab.Text));
+            Assert.Equal(CampaignStatusEnum.Finished, run.campaignStatusEnum);
+            Assert.Equal("1", Ui(() => Reflect.Field<TextBox>(run, "txtLoopFeitos").Text));
         }
     }
 }

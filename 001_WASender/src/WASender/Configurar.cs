@@ -9,14 +9,18 @@ namespace WASender
 {
     public static class Configurar
     {
+        /// <summary>
+        /// A dark background with cells and headers light enough for the black text that the
+        /// windows' CellPainting handlers give every cell, headers included.
+        /// </summary>
         public static void CorDaGradeParaDark(DataGridView grid)
         {
             grid.BackgroundColor = Color.FromArgb(45, 45, 48);
             grid.GridColor = Color.FromArgb(70, 70, 74);
-            grid.DefaultCellStyle.BackColor = Color.FromArgb(60, 60, 64);
-            grid.DefaultCellStyle.ForeColor = Color.White;
-            grid.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(30, 30, 30);
-            grid.ColumnHeadersDefaultCellStyle.ForeColor = Color.White;
+            grid.DefaultCellStyle.BackColor = Color.FromArgb(175, 175, 180);
+            grid.DefaultCellStyle.ForeColor = Color.Black;
+            grid.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(140, 140, 146);
+            grid.ColumnHeadersDefaultCellStyle.ForeColor = Color.Black;
             grid.EnableHeadersVisualStyles = false;
         }
 

@@ -123,6 +123,11 @@ namespace WASender
         public override async Task Executar()
         {
             var mensagens = Linhas();
+            if (mensagens.Length == 0)
+            {
+                MessageBox.Show(this, Strings.PrecisaDuasContas, Strings.Aviso);
+                return;
+            }
             var grupos = listGrupos.CheckedItems.Cast<ItemGrupo>().Select(i => i.Grupo).ToList();
             int n = 0;
             foreach (var conta in Contas())
@@ -167,14 +172,14 @@ namespace WASender
         }
     }
 
-    /// <summary>Sends a message to numbers at a chosen time while the program runs.</summary>
+    /// <summary>Sends a message to numbers at a chosen time while the program runs, open or not.</summary>
     public class Agendamento : FerramentaBase
     {
         /// <summary>The scheduled sends of this session: due time, number, message, status.</summary>
         public static readonly List<string[]> pendentes = new List<string[]>();
         public readonly TextBox txtMensagem = new TextBox { Left = 12, Top = 440, Width = 460, Height = 60, Multiline = true, Name = "txtMensagem" };
         public readonly DateTimePicker dtpQuando = new DateTimePicker { Left = 260, Top = 152, Width = 210, Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM/yyyy HH:mm", Name = "dtpQuando" };
-        private readonly Timer timerAgendamento = new Timer { Interval = 1000 };
+        private static readonly Timer timerAgendamento = new Timer { Interval = 1000 };
 
         public Agendamento(WaSenderForm waSenderForm) : base(waSenderForm, Strings.Agendamento, Strings.NumerosUmPorLinha, "Quando", "Número", "Mensagem", "Status")
         {
@@ -184,9 +189,11 @@ namespace WASender
             btnAlvos.Click += (s, e) => txtTexto.Lines = waSenderForm.gridTargets.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value?.ToString()).ToArray();
             txtMensagem.Text = waSenderForm.getSelectedMessage();
             Controls.AddRange(new Control[] { btnAlvos, dtpQuando, new Label { Text = "Mensagem", Left = 12, Top = 420, AutoSize = true }, txtMensagem });
-            timerAgendamento.Tick += async (s, e) => await EnviarVencidos();
-            timerAgendamento.Start();
-            FormClosed += (s, e) => timerAgendamento.Dispose();
+            if (!timerAgendamento.Enabled)
+            {
+                timerAgendamento.Tick += async (s, e) => await EnviarVencidos();
+                timerAgendamento.Start();
+            }
             Mostrar();
         }
 
@@ -198,11 +205,11 @@ namespace WASender
             return Task.CompletedTask;
         }
 
-        private bool enviando;
+        private static bool enviando;
 
-        public async Task EnviarVencidos()
+        public static async Task EnviarVencidos()
         {
-            var webView = ContaSelecionada();
+            var webView = Utils.waSenderBrowser?.SelectedWebView;
             if (enviando || webView == null)
                 return;
             enviando = true;
@@ -213,7 +220,8 @@ namespace WASender
                 BDExclusaoRun.SalvarHistorico(Utils.waSenderBrowser.tabControl1.SelectedTab.Text, item[1], item[3]);
             }
             enviando = false;
-            Mostrar();
+            foreach (var janela in Application.OpenForms.OfType<Agendamento>().ToList())
+                janela.Mostrar();
         }
 
         private void Mostrar()

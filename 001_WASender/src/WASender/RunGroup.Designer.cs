@@ -106,7 +106,7 @@ namespace WASender
             // 
             // txtLoopFeitos
             // 
-            this.txtLoopFeitos.Location = new System.Drawing.Point(390, 12);
+            this.txtLoopFeitos.Location = new System.Drawing.Point(320, 12);
             this.txtLoopFeitos.Size = new System.Drawing.Size(50, 20);
             this.txtLoopFeitos.ReadOnly = true;
             this.txtLoopFeitos.Text = "0";
@@ -304,7 +304,7 @@ namespace WASender
             // 
             // materialButton1
             // 
-            this.materialButton1.Location = new System.Drawing.Point(300, 12);
+            this.materialButton1.Location = new System.Drawing.Point(404, 12);
             this.materialButton1.Size = new System.Drawing.Size(80, 28);
             this.materialButton1.Text = "Aquecer";
             this.materialButton1.Name = "materialButton1";
@@ -312,7 +312,7 @@ namespace WASender
             // 
             // materialButton9
             // 
-            this.materialButton9.Location = new System.Drawing.Point(300, 46);
+            this.materialButton9.Location = new System.Drawing.Point(404, 46);
             this.materialButton9.Size = new System.Drawing.Size(80, 28);
             this.materialButton9.Text = "Automação";
             this.materialButton9.Name = "materialButton9";

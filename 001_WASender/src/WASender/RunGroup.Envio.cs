@@ -1,9 +1,11 @@
 /*
  * The group-sending window's state and its run: the groups among the main window's targets get
  * the main window's message, one by one with the delay of mcDelay, passes repeated as the loop
- * mode says, each send recorded for the run history.
+ * mode says, each send recorded for the run history. The account options choose the tab (the
+ * account) each send goes from.
  */
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -11,6 +13,7 @@ using WASender.Class;
 using WASender.enums;
 using WASender.Models;
 using WASender.zBD;
+using Microsoft.Web.WebView2.WinForms;
 
 namespace WASender
 {
@@ -77,7 +80,19 @@ namespace WASender
                 MessageBox.Show(this, Strings.NenhumNavegadorAberto, Strings.Aviso);
                 return;
             }
-            string conta = browser.tabControl1.SelectedTab.Text;
+            // The signed-in accounts (dgIdTab's, in the order of their tabs) take turns with
+            // mudarAba, and are searched with buscarGrupoOutraConta; otherwise the selected one sends.
+            var abaSelecionada = browser.tabControl1.SelectedTab;
+            var contas = new List<TabPage>();
+            if (mudarAba || buscarGrupoOutraConta)
+            {
+                CarregarNomesAntigoNoWARMER2();
+                contas = browser.tabControl1.TabPages.Cast<TabPage>().Where(t => warmerModel.SelectedAccountNames.Any(a => a.Name == t.Text)).ToList();
+            }
+            if (contas.Count == 0)
+                contas.Add(abaSelecionada);
+            int vez = 0;
+            bool emLoop = mBoxLoopINFINITO.Checked || mBoxLoopQTD.Checked || mBoxLoopTempo.Checked;
             string mensagem = waSenderForm.getSelectedMessage();
             int delay = (int)numDelay.Value;
             int passes = 0;
@@ -107,18 +122,34 @@ namespace WASender
                     campaignStatusEnum = CampaignStatusEnum.Running;
                     var row = gridStatus.Rows[i];
                     string grupo = row.Cells[0].Value.ToString();
-                    RunVar.EstouEnviandoMsg = true;
-                    bool enviado = await sendMessagetoGroup(webView, grupo, mensagem, delay);
-                    RunVar.EstouEnviandoMsg = false;
-                    row.Cells[2].Value = enviado ? Strings.Feito : Strings.NaoFoiFeito;
-                    BDExclusaoRun.SalvarHistorico(conta, grupo, row.Cells[2].Value.ToString());
+                    // A new press of Iniciar skips the rows already done, unless resending is
+                    // ticked; the passes of a loop send to every row.
+                    bool pular = !emLoop && !mBoxSuccessNovamente.Checked && row.Cells[2].Value as string == Strings.Feito;
+                    if (!pular)
+                    {
+                        var aba = mudarAba ? contas[vez++ % contas.Count] : abaSelecionada;
+                        if (buscarGrupoOutraConta && !await PodeEnviar(aba, grupo))
+                            foreach (var outra in contas)
+                                if (outra != aba && await PodeEnviar(outra, grupo))
+                                {
+                                    aba = outra;
+                                    break;
+                                }
+                        if (!tirarTrocaDeAbas)
+                            browser.tabControl1.SelectedTab = aba;
+                        RunVar.EstouEnviandoMsg = true;
+                        bool enviado = await sendMessagetoGroup(WebViewDa(aba), grupo, mensagem, delay);
+                        RunVar.EstouEnviandoMsg = false;
+                        row.Cells[2].Value = enviado ? Strings.Feito : Strings.NaoFoiFeito;
+                        BDExclusaoRun.SalvarHistorico(aba.Text, grupo, row.Cells[2].Value.ToString());
+                    }
                     lblPersentage.Text = (i + 1) * 100 / gridStatus.Rows.Count + "%";
-                    if (i < gridStatus.Rows.Count - 1 && !IsStopped)
+                    if (!pular && i < gridStatus.Rows.Count - 1 && !IsStopped)
                         await Task.Delay(delay * 1000);
                 }
                 passes++;
                 txtLoopFeitos.Text = passes.ToString();
-                if (paradoPeloUsuario || !(mBoxLoopINFINITO.Checked || mBoxLoopTempo.Checked || mBoxLoopQTD.Checked && passes < int.Parse(txtLoopQTD.Text)))
+                if (paradoPeloUsuario || !(mBoxLoopINFINITO.Checked || mBoxLoopTempo.Checked || mBoxLoopQTD.Checked && passes < (int.TryParse(txtLoopQTD.Text, out int vezes) ? vezes : 1)))
                     break;
                 if (mBoxLoopTempo.Checked)
                     proximaHora = proximaHora.AddMinutes(int.Parse(txtLoopTempo.Text));
@@ -128,6 +159,15 @@ namespace WASender
             IsStopped = true;
             campaignStatusEnum = CampaignStatusEnum.Finished;
             label10.Text = Strings.Finish;
+        }
+
+        private static WebView2 WebViewDa(TabPage aba) => aba.Controls.OfType<WebView2>().First();
+
+        /// <summary>Whether the tab's account may send to the group (a member; an admin where only admins send).</summary>
+        private static Task<bool> PodeEnviar(TabPage aba, string grupo)
+        {
+            var webView = WebViewDa(aba);
+            return Task.Run(() => WPPHelperPort.GetGroup__x_canSend(webView, grupo));
         }
     }
 }
