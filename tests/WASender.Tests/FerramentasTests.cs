@@ -44,6 +44,10 @@ namespace WASender.Tests
             });
         }
 
+        /// <summary>The JSON of the body of the last message in the account's chat.</summary>
+        public string Ultima(WebView2 web, string chat) =>
+            Page.Run(() => web.ExecuteScriptAsync($"(WA_ACCOUNT.chats.find(c => c.id === '{chat}') || {{messages: [{{}}]}}).messages.slice(-1)[0].body || null"));
+
         public void Dispose()
         {
             Page?.Run(() => { Utils.waSenderBrowser = null; Page.Web.Parent?.Controls.Remove(Page.Web); Segunda.Dispose(); return Task.FromResult(true); });
@@ -65,8 +69,7 @@ namespace WASender.Tests
 
         private T Ui<T>(Func<T> f) => page.Run(() => Task.FromResult(f()));
 
-        private string Ultima(WebView2 web, string chat) =>
-            page.Run(() => web.ExecuteScriptAsync($"(WA_ACCOUNT.chats.find(c => c.id === '{chat}') || {{messages: [{{}}]}}).messages.slice(-1)[0].body || null"));
+        private string Ultima(WebView2 web, string chat) => contas.Ultima(web, chat);
 
         [Fact]
         public void WarmUp_EachAccountSendsToTheOther()

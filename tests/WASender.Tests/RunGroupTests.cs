@@ -203,8 +203,7 @@ namespace WASender.Tests
 
         private bool Executar(RunGroup run) => page.Run(() => run.Executar().ContinueWith(t => t.Exception == null));
 
-        private string Ultima(Microsoft.Web.WebView2.WinForms.WebView2 web, string chat) =>
-            page.Run(() => web.ExecuteScriptAsync($"(WA_ACCOUNT.chats.find(c => c.id === '{chat}') || {{messages: [{{}}]}}).messages.slice(-1)[0].body || null"));
+        private string Ultima(Microsoft.Web.WebView2.WinForms.WebView2 web, string chat) => contas.Ultima(web, chat);
 
         [Fact]
         public void ChangingTabs_SendsFromTheAccountsInTurn_AndANewPressSkipsTheRowsDone()

@@ -48,12 +48,12 @@ namespace WASender
             {
                 var tab = Utils.waSenderBrowser?.tabControl1.TabPages.Cast<TabPage>().FirstOrDefault(t => t.Text == row.Cells[1].Value?.ToString());
                 if (tab != null)
-                    contas.Add(new WarmerContactModel { ID = row.Cells[0].Value?.ToString(), Name = tab.Text, Number = row.Cells[5].Value?.ToString(), tabPage = tab, webview = tab.Controls.OfType<WebView2>().First() });
+                    contas.Add(new WarmerContactModel { ID = row.Cells[0].Value?.ToString(), Name = tab.Text, Number = row.Cells[5].Value?.ToString(), tabPage = tab, webview = WaSenderBrowser.WebViewDa(tab) });
             }
             return contas;
         }
 
-        protected WebView2 ContaSelecionada() => Utils.waSenderBrowser?.SelectedWebView;
+        protected static WebView2 ContaSelecionada() => Utils.waSenderBrowser?.SelectedWebView;
 
         protected void Registrar(string conta, string destino, bool enviado, params object[] colunas)
         {
@@ -209,7 +209,7 @@ namespace WASender
 
         public static async Task EnviarVencidos()
         {
-            var webView = Utils.waSenderBrowser?.SelectedWebView;
+            var webView = ContaSelecionada();
             if (enviando || webView == null)
                 return;
             enviando = true;

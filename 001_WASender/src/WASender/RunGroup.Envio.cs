@@ -13,7 +13,6 @@ using WASender.Class;
 using WASender.enums;
 using WASender.Models;
 using WASender.zBD;
-using Microsoft.Web.WebView2.WinForms;
 
 namespace WASender
 {
@@ -138,7 +137,7 @@ namespace WASender
                         if (!tirarTrocaDeAbas)
                             browser.tabControl1.SelectedTab = aba;
                         RunVar.EstouEnviandoMsg = true;
-                        bool enviado = await sendMessagetoGroup(WebViewDa(aba), grupo, mensagem, delay);
+                        bool enviado = await sendMessagetoGroup(WaSenderBrowser.WebViewDa(aba), grupo, mensagem, delay);
                         RunVar.EstouEnviandoMsg = false;
                         row.Cells[2].Value = enviado ? Strings.Feito : Strings.NaoFoiFeito;
                         BDExclusaoRun.SalvarHistorico(aba.Text, grupo, row.Cells[2].Value.ToString());
@@ -161,12 +160,10 @@ namespace WASender
             label10.Text = Strings.Finish;
         }
 
-        private static WebView2 WebViewDa(TabPage aba) => aba.Controls.OfType<WebView2>().First();
-
         /// <summary>Whether the tab's account may send to the group (a member; an admin where only admins send).</summary>
         private static Task<bool> PodeEnviar(TabPage aba, string grupo)
         {
-            var webView = WebViewDa(aba);
+            var webView = WaSenderBrowser.WebViewDa(aba);
             return Task.Run(() => WPPHelperPort.GetGroup__x_canSend(webView, grupo));
         }
     }

@@ -19,7 +19,10 @@ namespace WASender
         public TabControl tabControl1 = new TabControl { Dock = DockStyle.Fill, Name = "tabControl1" };
 
         /// <summary>The WebView2 of the selected account's tab.</summary>
-        public WebView2 SelectedWebView => tabControl1.SelectedTab?.Controls.OfType<WebView2>().FirstOrDefault();
+        public WebView2 SelectedWebView => WebViewDa(tabControl1.SelectedTab);
+
+        /// <summary>The WebView2 of an account's tab.</summary>
+        public static WebView2 WebViewDa(TabPage aba) => aba?.Controls.OfType<WebView2>().FirstOrDefault();
         private readonly WaSenderForm waSenderForm;
 
         public WaSenderBrowser(WaSenderForm waSenderForm)
