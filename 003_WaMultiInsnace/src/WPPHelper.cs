@@ -61,9 +61,11 @@ namespace WaMultiInsnace
                 var t2 = "0";
                 System.Threading.Thread.Sleep(500);
 
-                // Keeps polling while the length reads 0. A JSON number such as "12" converts
-                // directly.
-                while (Convert.ToInt32(t2) == 0)
+                // Keeps polling while the length reads 0, for at most five seconds, since an
+                // account with no saved contacts keeps it at 0. A JSON number such as "12"
+                // converts directly.
+                var limite = DateTime.Now.AddSeconds(5);
+                while (Convert.ToInt32(t2) == 0 && DateTime.Now < limite)
                 {
                     t2 = await webView21.ExecuteScriptAsync(text);
                 }
@@ -82,7 +84,7 @@ namespace WaMultiInsnace
                 }
                 try
                 {
-                    wa = JsonConvert.DeserializeObject<List<WASender.Models.WAPI_ContactModel>>(y);
+                    wa = JsonConvert.DeserializeObject<List<WASender.Models.WAPI_ContactModel>>(y) ?? wa;
                 }
                 catch (Exception ex)
                 {
@@ -108,7 +110,8 @@ namespace WaMultiInsnace
             var t2 = "0";
             System.Threading.Thread.Sleep(500);
 
-            while (Convert.ToInt32(t2) == 0)
+            var limite = DateTime.Now.AddSeconds(5);
+            while (Convert.ToInt32(t2) == 0 && DateTime.Now < limite)
             {
                 t2 = await webView21.ExecuteScriptAsync(text);
             }

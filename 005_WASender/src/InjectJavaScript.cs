@@ -85,10 +85,10 @@ public static class InjectJavaScript
                         webBrowser.CoreWebView2.WebMessageReceived += messageReceivedHandler;
 
                         // Executa o script
-                        string callbackScript = $"{jsScripte}.then(result => window.{callbackFunctionName}(result)).catch(error => window.{callbackFunctionName}({{ error: error.message }}));";
-                        // The stripped script must evaluate to a promise, e.g. "await
-                        // Promise.resolve(5)" becomes "Promise.resolve(5).then(...)" and answers
-                        // 5; a rejection posts an object with an error field instead.
+                        string callbackScript = $"Promise.resolve().then(() => {jsScripte}).then(result => window.{callbackFunctionName}(result)).catch(error => window.{callbackFunctionName}({{ error: error.message }}));";
+                        // The stripped script runs inside a promise chain, so "await
+                        // Promise.resolve(5)" and "await 5" both answer 5; a rejection or a throw
+                        // posts an object with an error field instead.
                         await webBrowser.CoreWebView2.ExecuteScriptAsync(callbackScript);
 
                         // Aguarda o resultado

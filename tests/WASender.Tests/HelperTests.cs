@@ -50,6 +50,9 @@ namespace WASender.Tests
             Assert.Equal("Conta Um", page.Run(async () => (string)await InjectJavaScript.injectScript("await WPP.profile.getMyProfileInfo().then(p => p.name)", page.Web)));
             var fromWorker = Task.Run(() => InjectJavaScript.injectScript("await Promise.resolve(WA_ACCOUNT.number)", page.Web)).Result;
             Assert.Equal("5511900000001", fromWorker);
+            // A value that is no promise, and a throw, answer too.
+            Assert.Equal("5", page.Run(async () => (string)await InjectJavaScript.injectScript("await 5", page.Web)));
+            Assert.Contains("falhou", page.Run(async () => (string)await InjectJavaScript.injectScript("await (() => { throw new Error('falhou'); })()", page.Web)));
             Assert.Equal("42", page.Run(async () => (string)await InjectJavaScript.ExecuteJavaScriptFunction(page.Web, "x => x * 2", "21")));
         }
 
@@ -83,6 +86,14 @@ namespace WASender.Tests
             Assert.Equal("\"Via WAPI\"", page.Eval("WA_ACCOUNT.chats.find(c => c.id === '5511911112222@c.us').messages.slice(-1)[0].body"));
             Assert.Contains(page.Run(() => WaMultiInsnace.WPPHelper.getMyContacts(page.Web)), c => c.Number == "5511911112222" && c.Name == "Ana");
             Assert.Contains(page.Run(() => WaMultiInsnace.WPPHelper.getAllChats(page.Web)), c => c.Number == "120363000000000001");
+            // An account with no saved contacts and no chats gets empty lists.
+            page.Eval("window.kept = [WA_ACCOUNT.contacts, WA_ACCOUNT.chats]; WA_ACCOUNT.contacts = []; WA_ACCOUNT.chats = []");
+            try
+            {
+                Assert.Empty(page.Run(() => WaMultiInsnace.WPPHelper.getMyContacts(page.Web)));
+                Assert.Empty(page.Run(() => WaMultiInsnace.WPPHelper.getAllChats(page.Web)));
+            }
+            finally { page.Eval("[WA_ACCOUNT.contacts, WA_ACCOUNT.chats] = window.kept"); }
         }
     }
 }

@@ -60,6 +60,14 @@ namespace WASender.Tests
         }
 
         [Fact]
+        public void SyncHelpers_OnTheControlThread_Answer()
+        {
+            Assert.Equal("CONNECTED", page.Run(() => Task.FromResult(WPPHelperPort.getState(page.Web))));
+            Assert.True(page.Run(() => Task.FromResult(WPPHelperPort.getChat(page.Web, "5511911112222"))));
+            Assert.Equal(1, page.Run(() => Task.FromResult(WPPHelperPort.validateNumberInt(page.Web, "5531955556666"))));
+        }
+
+        [Fact]
         public void ChatStateAndProfile_ChangeTheAccount()
         {
             string chat = "5511911112222@c.us";
@@ -134,6 +142,20 @@ namespace WASender.Tests
         }
 
         [Fact]
+        public void QuotesAndBackslashesInNames_ReadWhole()
+        {
+            const string name = "Zé \"Gordo\" \\ Silva";
+            string js = Newtonsoft.Json.JsonConvert.SerializeObject(name);
+            page.Eval("WA_ACCOUNT.chats.push({ id: '5531955556666@c.us', name: " + js + ", unreadCount: 0, messages: [] }); WA_ACCOUNT.groups[0].subject = " + js);
+            try
+            {
+                Assert.Contains(page.Run(() => WPPHelperPort.getAllChats(page.Web)), c => c.Name == name);
+                Assert.Equal(name, ((Newtonsoft.Json.Linq.JObject)page.Run(() => WPPHelperPort.getInviteInfo(page.Web, "CONVITEVENDAS")))["subject"].ToString());
+            }
+            finally { page.Eval("WA_ACCOUNT.chats.pop(); WA_ACCOUNT.groups[0].subject = 'Vendas'"); }
+        }
+
+        [Fact]
         public void OpenGroupChat_KeepsTheGroupId()
         {
             Assert.True(Task.Run(() => WPPHelperPort.openChatAtBottomLongGroupSync(page.Web, "120363000000000001@g.us")).Result);
@@ -199,6 +221,22 @@ namespace WASender.Tests
             WAPIHelperPort.sendCreatePollMessageToNumber(driver, "5521933334444", new { name = "Entrega?", options = new[] { "Sim", "Não" } });
             Assert.Equal("Entrega?", ((OpenQA.Selenium.IJavaScriptExecutor)driver).ExecuteScript(
                 "return WA_ACCOUNT.chats.find(c => c.id === '5521933334444@c.us').messages.slice(-1)[0].pollName"));
+        }
+
+        [Fact]
+        public void QuotesAndBackslashesInNames_ReadWhole()
+        {
+            const string name = "Loja \"Bia\" \\ Centro";
+            var js = (OpenQA.Selenium.IJavaScriptExecutor)driver;
+            js.ExecuteScript("WA_ACCOUNT.contacts[2].business.description = WA_ACCOUNT.groups[0].subject = WA_ACCOUNT.chats[0].messages[0].pollName = arguments[0]", name);
+            try
+            {
+                Assert.Equal(name, WAPIHelperPort.getBusinessProfileDetails(driver, "5521933334444").desc);
+                Assert.Equal(name, WAPIHelperPort.getGroupInfoByLink(driver, "https://chat.whatsapp.com/CONVITEVENDAS").Result.Single().subject);
+                Assert.Equal(name, WAPIHelperPort.GetPollResults(driver).Single(p => p.msgId == "p1").PollName);
+                Assert.Contains(WAPIHelperPort.getMyGroupsSync(driver), g => g.GroupName == name);
+            }
+            finally { js.ExecuteScript("WA_ACCOUNT.contacts[2].business.description = 'Roupas'; WA_ACCOUNT.groups[0].subject = 'Vendas'; WA_ACCOUNT.chats[0].messages[0].pollName = 'Almoço?'"); }
         }
 
         [Fact]

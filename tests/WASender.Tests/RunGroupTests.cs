@@ -45,6 +45,11 @@ namespace WASender.Tests
             Click("mBoxLoopQTD");
             Assert.False(Get<CheckBox>("mBoxLoopINFINITO").Checked);
             Assert.True(Get<TextBox>("txtLoopQTD").Visible);
+            // An empty loop time leaves the start unset instead of failing.
+            Get<TextBox>("txtLoopTempo").Text = "";
+            Click("mBoxLoopTempo");
+            Assert.Equal("00:00", Get<TextBox>("txtLoopHora").Text);
+            Click("mBoxLoopTempo");
             Get<TextBox>("txtLoopTempo").Text = "15";
             Click("mBoxLoopTempo");
             Assert.False(Get<CheckBox>("mBoxLoopQTD").Checked);

@@ -37,11 +37,11 @@ namespace WASender
             txtLoopTempo.Visible = mBoxLoopTempo.Checked;
             txtLoopHora.Visible = mBoxLoopTempo.Checked;
             // The time is filled in only while it still reads "00:00". For example, at 14:50 with
-            // txtLoopTempo "15" it becomes "15:05". int.Parse throws if txtLoopTempo is empty or
+            // txtLoopTempo "15" it becomes "15:05". It stays "00:00" while txtLoopTempo is empty or
             // not a number.
-            if (txtLoopHora.Text == "00:00")
+            if (txtLoopHora.Text == "00:00" && int.TryParse(txtLoopTempo.Text, out int minutos))
             {
-                txtLoopHora.Text = DateTime.Now.AddMinutes(int.Parse(txtLoopTempo.Text)).ToString("HH:mm");
+                txtLoopHora.Text = DateTime.Now.AddMinutes(minutos).ToString("HH:mm");
             }
         }
 

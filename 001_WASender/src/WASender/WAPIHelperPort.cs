@@ -897,7 +897,7 @@ namespace WASender
                 if (result != null && result.ToString() != "[]")
                 {
                     // Parse the result - it might be a string or need extraction
-                    string jsonStr = result.ToString().Trim('"').Replace("\\\"", "\"");
+                    string jsonStr = result.ToString().Trim('"');
                     // Before parsing, surrounding double quotes are trimmed and escaped quotes
                     // unescaped, which turns a doubly encoded reply such as "[{\"GroupId\":…}]"
                     // into a plain JSON array. A null parse result becomes an empty list.
@@ -1991,7 +1991,7 @@ namespace WASender
                 if (result != null && result.ToString() != "null")
                 {
                     try {
-                        string json = result.ToString().Trim('"').Replace("\\\"", "\"");
+                        string json = result.ToString().Trim('"');
                         // A parse failure is logged inside this inner catch and the method then
                         // falls through to return null.
                         var res = JsonConvert.DeserializeObject<global::Models.BusinessProfileModel>(json);
@@ -2052,7 +2052,7 @@ namespace WASender
                     var result = ((IJavaScriptExecutor)driver).ExecuteAsyncScript(script);
                     if (result != null && result.ToString() != "[]")
                     {
-                        string json = result.ToString().Trim('"').Replace("\\\"", "\"");
+                        string json = result.ToString().Trim('"');
                         return JsonConvert.DeserializeObject<List<GroupInfoModel>>(json) ?? new List<GroupInfoModel>();
                     }
                     return new List<GroupInfoModel>();
@@ -2150,7 +2150,7 @@ namespace WASender
                 var result = ((IJavaScriptExecutor)driver).ExecuteAsyncScript(script);
                 if (result != null && result.ToString() != "[]")
                 {
-                    string json = result.ToString().Trim('"').Replace("\\\"", "\"");
+                    string json = result.ToString().Trim('"');
                     return JsonConvert.DeserializeObject<List<global::Models.PollReportModel>>(json) ?? new List<global::Models.PollReportModel>();
                 }
                 return new List<global::Models.PollReportModel>();
@@ -2362,7 +2362,7 @@ namespace WASender
                     var result = ((IJavaScriptExecutor)driver).ExecuteScript(script);
                     if (result != null && result.ToString() != "[]")
                     {
-                        string jsonStr = result.ToString().Trim('"').Replace("\\\"", "\"");
+                        string jsonStr = result.ToString().Trim('"');
                         return JsonConvert.DeserializeObject<List<WAPI_GroupModel>>(jsonStr) ?? new List<WAPI_GroupModel>();
                     }
                     return new List<WAPI_GroupModel>();
@@ -2405,7 +2405,7 @@ namespace WASender
                 var result = ((IJavaScriptExecutor)driver).ExecuteScript(script);
                 if (result != null && result.ToString() != "[]")
                 {
-                    string jsonStr = result.ToString().Trim('"').Replace("\\\"", "\"");
+                    string jsonStr = result.ToString().Trim('"');
                     return JsonConvert.DeserializeObject<List<WAPI_GroupModel>>(jsonStr) ?? new List<WAPI_GroupModel>();
                 }
                 return new List<WAPI_GroupModel>();
@@ -2442,7 +2442,7 @@ namespace WASender
                 var result = ((IJavaScriptExecutor)driver).ExecuteScript(script);
                 if (result != null && result.ToString() != "[]")
                 {
-                    string jsonStr = result.ToString().Trim('"').Replace("\\\"", "\"");
+                    string jsonStr = result.ToString().Trim('"');
                     return JsonConvert.DeserializeObject<List<global::Models.LableModel>>(jsonStr) ?? new List<global::Models.LableModel>();
                 }
                 return new List<global::Models.LableModel>();

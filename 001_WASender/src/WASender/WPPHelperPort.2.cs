@@ -585,9 +585,9 @@ namespace WASender
                     string pollResult = await webView.ExecuteScriptAsync("window.__allChatsResult;");
                     if (pollResult != null && pollResult != "null")
                     {
-                        // Only escaped quotes are undone here; escaped backslashes are left as
-                        // they are.
-                        string result = pollResult.Trim('"').Replace("\\\"", "\"");
+                        // The global holds a JSON string, which arrives as a quoted literal and
+                        // is decoded whole.
+                        string result = JsonConvert.DeserializeObject<string>(pollResult);
                         return Newtonsoft.Json.JsonConvert.DeserializeObject<List<WAPI_ContactModel>>(result) ?? new List<WAPI_ContactModel>();
                     }
                     attempts++;
@@ -652,7 +652,7 @@ namespace WASender
                 var task = ExecuteScriptAwaitAsync(webView, script);
                 // Wait blocks the calling thread until ExecuteScriptAsync completes, so this
                 // method is synchronous for its caller.
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? true;
             }
             catch
@@ -721,7 +721,7 @@ namespace WASender
                 // The script waits up to 5 seconds for WPP.isReady before it calls
                 // addParticipants.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 // Only the outer JSON quotes are removed; any escaped content inside the result is
                 // returned unchanged.
                 string result = task.Result?.Trim('"') ?? "error";

@@ -404,7 +404,7 @@ namespace WASender
                     }})();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -448,7 +448,7 @@ namespace WASender
                     }})();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Trim('"') ?? "";
             }
             catch

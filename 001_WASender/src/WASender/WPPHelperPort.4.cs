@@ -106,7 +106,7 @@ namespace WASender
                 // Wait blocks the calling thread until the script call completes; anything it
                 // throws is caught below.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 // Contains("true") matches the JSON-quoted "true" the script returns, and a null
                 // result counts as false.
                 return task.Result?.Contains("true") ?? false;
@@ -161,7 +161,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 // Trimming the JSON quotes leaves the bare URL text; every failure path gives an
                 // empty string.
                 return task.Result?.Trim('"') ?? "";
@@ -213,7 +213,7 @@ namespace WASender
                 // script returned 'true', and false on a missing API, a script error or an
                 // exception.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -256,7 +256,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -296,7 +296,7 @@ namespace WASender
                 // Blocks until the script finishes, which can include up to 3000 ms of readiness
                 // polling inside the page.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -336,7 +336,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -374,7 +374,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -414,7 +414,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -452,7 +452,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -491,7 +491,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -528,7 +528,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -566,7 +566,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -603,7 +603,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -643,7 +643,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -681,7 +681,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -721,7 +721,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Contains("true") ?? false;
             }
             catch
@@ -793,9 +793,8 @@ namespace WASender
                     if (pollResult != null && pollResult != "null")
                     {
                         // The global holds a JSON string, which arrives as a quoted literal with
-                        // escaped inner quotes. Trimming the outer quotes and turning \" back into
-                        // " recovers the array text.
-                        string jsonResult = pollResult.Trim('"').Replace("\\\"", "\"");
+                        // escaped inner quotes. Decoding that literal recovers the array text.
+                        string jsonResult = JsonConvert.DeserializeObject<string>(pollResult);
                         // Elements deserialize as Json.NET objects typed only as object. The '[]'
                         // written by the fallback paths yields an empty list.
                         return JsonConvert.DeserializeObject<System.Collections.Generic.List<object>>(jsonResult) ?? new System.Collections.Generic.List<object>();
@@ -858,7 +857,7 @@ namespace WASender
                 {
                     // Unquotes and unescapes the JSON string literal the same way searchMessages
                     // does, before parsing.
-                    string jsonResult = result.Trim('"').Replace("\\\"", "\"");
+                    string jsonResult = JsonConvert.DeserializeObject<string>(result);
                     return JsonConvert.DeserializeObject<object>(jsonResult);
                 }
                 return null;
@@ -924,7 +923,7 @@ namespace WASender
                     {
                         // The same unquoting step as searchMessages turns the string literal back
                         // into the JSON array text.
-                        string jsonResult = pollResult.Trim('"').Replace("\\\"", "\"");
+                        string jsonResult = JsonConvert.DeserializeObject<string>(pollResult);
                         return JsonConvert.DeserializeObject<System.Collections.Generic.List<object>>(jsonResult) ?? new System.Collections.Generic.List<object>();
                     }
                     attempts++;
@@ -984,7 +983,7 @@ namespace WASender
                 string pollResult = await webView.ExecuteScriptAsync("window.__commonGroupsResult;");
                 if (pollResult != null && pollResult != "null")
                 {
-                    string jsonResult = pollResult.Trim('"').Replace("\\\"", "\"");
+                    string jsonResult = JsonConvert.DeserializeObject<string>(pollResult);
                     return JsonConvert.DeserializeObject<System.Collections.Generic.List<object>>(jsonResult) ?? new System.Collections.Generic.List<object>();
                 }
                 return new System.Collections.Generic.List<object>();
@@ -1040,7 +1039,7 @@ namespace WASender
                 // does.
                 if (result != null && result != "null" && result != "\"null\"")
                 {
-                    string jsonResult = result.Trim('"').Replace("\\\"", "\"");
+                    string jsonResult = JsonConvert.DeserializeObject<string>(result);
                     return JsonConvert.DeserializeObject<object>(jsonResult);
                 }
                 return null;
@@ -1097,7 +1096,7 @@ namespace WASender
                 // ready. On a match it returns '91', '1' or '44' by prefix, otherwise the first
                 // two characters of wid.user: '33612345678' gives '33'.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 // Removes the JSON quotes; an empty string means no code was found.
                 string code = task.Result?.Trim('"') ?? "";
                 return code.Length > 0 ? code : "";

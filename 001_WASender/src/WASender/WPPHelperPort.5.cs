@@ -85,10 +85,9 @@ namespace WASender
                 // "null" that the script returns on every failure path.
                 if (result != null && result != "null" && result != "\"null\"")
                 {
-                    // Trimming the surrounding quotes and turning each \" back into a quote
-                    // recovers the inner JSON text, for example "{\"id\":\"x\"}" becomes
-                    // {"id":"x"}.
-                    string jsonResult = result.Trim('"').Replace("\\\"", "\"");
+                    // Decoding the JSON string literal recovers the inner JSON text, for
+                    // example "{\"id\":\"x\"}" becomes {"id":"x"}.
+                    string jsonResult = JsonConvert.DeserializeObject<string>(result);
                     // Deserializing to object yields a dynamic JSON object, so callers read the
                     // id, subject, size and announce fields by name.
                     return Newtonsoft.Json.JsonConvert.DeserializeObject<object>(jsonResult);
@@ -154,9 +153,9 @@ namespace WASender
                 // bare null and the quoted "null".
                 if (result != null && result != "null" && result != "\"null\"")
                 {
-                    // The surrounding quotes are stripped and escaped quotes restored, so the JSON
-                    // object string the script built can be parsed.
-                    string jsonResult = result.Trim('"').Replace("\\\"", "\"");
+                    // The JSON string literal is decoded, so the JSON object string the script
+                    // built can be parsed.
+                    string jsonResult = JsonConvert.DeserializeObject<string>(result);
                     return Newtonsoft.Json.JsonConvert.DeserializeObject<object>(jsonResult);
                 }
                 return null;
@@ -196,7 +195,7 @@ namespace WASender
                 // The script is started, and the thread is then blocked until the call completes,
                 // so this method returns a plain string.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 // The reply is a quoted JSON string, so trimming the quotes turns "CONNECTED" into
                 // CONNECTED. A null result maps to UNKNOWN.
                 return task.Result?.Trim('"') ?? "UNKNOWN";
@@ -288,7 +287,7 @@ namespace WASender
                 // The thread blocks until the script call completes, so the caller gets a bool
                 // directly.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 // Success means the reply text contains true; a null reply gives false.
                 return task.Result?.Contains("true") ?? false;
             }
@@ -328,7 +327,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 // The blocking call is the same as in logout. The value is true only when the
                 // script reported that setMyProfilePicture resolved.
                 return task.Result?.Contains("true") ?? false;
@@ -409,7 +408,7 @@ namespace WASender
                 // This blocks on getChatSync and returns its answer. A fault in the wait also maps
                 // to true below.
                 var task = getChatSync(webView, number);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result;
             }
             catch
@@ -465,7 +464,7 @@ namespace WASender
             {
                 // This blocks on findChatLongSync, and any exception from the wait becomes false.
                 var task = findChatLongSync(webView, number);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result;
             }
             catch

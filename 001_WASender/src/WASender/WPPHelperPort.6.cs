@@ -214,7 +214,7 @@ namespace WASender {
                 // Blocks the calling thread until the script run finishes. The reply value is not
                 // read.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
             }
             catch (Exception ex) { NLogHelper.Error($"SendVideoToGroup2 error: {ex.Message}", ex); }
         }
@@ -246,7 +246,7 @@ namespace WASender {
                     }})();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 // An exact match is required, so any other reply text gives false.
                 return task.Result == "true";
             }
@@ -278,7 +278,7 @@ namespace WASender {
                     }})();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result == "true";
             }
             catch (Exception ex) { NLogHelper.Error($"sendVideoNoteSync error: {ex.Message}", ex); return false; }
@@ -308,7 +308,7 @@ namespace WASender {
                     }})();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result == "true";
             }
             catch (Exception ex) { NLogHelper.Error($"sendStickerSync error: {ex.Message}", ex); return false; }
@@ -341,7 +341,7 @@ namespace WASender {
                     }})();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result == "true";
             }
             catch (Exception ex) { NLogHelper.Error($"SendsendVCardContactMessageSync error: {ex.Message}", ex); return false; }
@@ -377,7 +377,7 @@ namespace WASender {
                     }})();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result == "true";
             }
             catch (Exception ex) { NLogHelper.Error($"SendLocationMessageSync error: {ex.Message}", ex); return false; }
@@ -444,7 +444,7 @@ namespace WASender {
                 ";
                 // Blocks until the script run completes.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result == "true";
             }
             catch (Exception ex) { NLogHelper.Error($"sendCreatePollMessageToGroup error: {ex.Message}", ex); return false; }
@@ -538,7 +538,7 @@ namespace WASender {
                 if (!string.IsNullOrEmpty(result) && result != "null") {
                     try {
                         // Result is a JSON string, parse it
-                        string jsonStr = result.Trim('"').Replace("\\\"", "\"");
+                        string jsonStr = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(result);
                         var profile = Newtonsoft.Json.JsonConvert.DeserializeObject<global::Models.BusinessProfileModel>(jsonStr);
                         return profile;
                     } catch (Exception parseEx) {
@@ -665,7 +665,7 @@ namespace WASender {
                 // An empty list, quoted or bare, returns an empty list without parsing.
                 if (result != null && result != "\"[]\"" && result != "[]" && result != "null") {
                     // Result is already a JSON string from JS, need to unescape
-                    string jsonStr = result.Trim('"').Replace("\\\"", "\"").Replace("\\\\", "\\");
+                    string jsonStr = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(result);
                     // A null parse result becomes an empty list.
                     return Newtonsoft.Json.JsonConvert.DeserializeObject<List<Models.WAPI_GroupModel>>(jsonStr) ?? new List<Models.WAPI_GroupModel>();
                 }
@@ -714,9 +714,9 @@ namespace WASender {
                 string result = await ExecuteScriptAwaitAsync(webView, script);
                 // A missing WPP or a script error produces an empty list.
                 if (result != null && result != "[]" && result != "null") {
-                    // Uses the same unquoting as getBusinessProfile: the outer quotes are trimmed
-                    // and escaped quotes are restored before parsing.
-                    string jsonStr = result.Trim('"').Replace("\\\"", "\"");
+                    // Uses the same decoding of the JSON string literal as getBusinessProfile
+                    // before parsing.
+                    string jsonStr = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(result);
                     return Newtonsoft.Json.JsonConvert.DeserializeObject<List<Models.GroupInfoModel>>(jsonStr) ?? new List<Models.GroupInfoModel>();
                 }
                 return new List<Models.GroupInfoModel>();

@@ -568,7 +568,7 @@ namespace WASender
                 var task = webView.ExecuteScriptAsync(jsCode);
                 // Blocks the calling thread until the script call has completed, because this
                 // overload returns nothing the caller could await.
-                task.Wait();
+                Wait(webView, task);
             }
             catch (Exception ex)
             {
@@ -651,7 +651,7 @@ namespace WASender
             try
             {
                 var task = openChatAtBottomLong(webView, groupId);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result;
             }
             catch
@@ -778,10 +778,8 @@ namespace WASender
                 // string arrives quoted and is decoded in the next step.
                 if (result != null && result != "[]" && result != "null")
                 {
-                    // Removes the outer quotes and turns \" back into plain quotes, undoing one
-                    // level of string encoding. Other escapes, such as \n, stay as they are for
-                    // Newtonsoft.Json to read.
-                    string jsonStr = result.Trim('"').Replace("\\\"", "\"");
+                    // Decodes the JSON string literal, undoing one level of string encoding.
+                    string jsonStr = JsonConvert.DeserializeObject<string>(result);
                     return JsonConvert.DeserializeObject<List<PollReportModel>>(jsonStr) ?? new List<PollReportModel>();
                 }
                 return new List<PollReportModel>();
@@ -831,7 +829,7 @@ namespace WASender
                 ";
 
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result?.Replace("\"", "") ?? "unknown";
             }
             catch

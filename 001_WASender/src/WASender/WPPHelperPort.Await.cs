@@ -5,6 +5,7 @@
  * page and framed by < > so the channel's quote trimming leaves it whole.
  */
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using WaSender;
@@ -19,6 +20,17 @@ namespace WASender
             if (answer == null || !answer.StartsWith("<") || !answer.EndsWith(">") || answer == "<undefined>")
                 return "null";
             return JsonConvert.DeserializeObject<string>("\"" + answer.Substring(1, answer.Length - 2) + "\"");
+        }
+
+        /// <summary>
+        /// Waits for a script call. On the control's own thread it keeps handling window messages
+        /// meanwhile, since WebView2 completes its script calls there.
+        /// </summary>
+        private static void Wait(WebView2 webView, Task task)
+        {
+            while (!webView.InvokeRequired && !task.Wait(10))
+                Application.DoEvents();
+            task.Wait();
         }
     }
 }

@@ -138,7 +138,7 @@ namespace WASender
                     })();
                 ";
                 var task = webView.ExecuteScriptAsync(script);
-                task.Wait();
+                Wait(webView, task);
                 return task.Result == "true";
             }
             catch
@@ -165,7 +165,7 @@ namespace WASender
                     }})();
                 ";
                 var task = webView.ExecuteScriptAsync(script);
-                task.Wait();
+                Wait(webView, task);
             }
             catch (Exception ex)
             {
@@ -272,7 +272,7 @@ namespace WASender
                 // last route never uses cleanNumber and reaches only the chat already open.
                 var task = ExecuteScriptAwaitAsync(webView, script);
                 // Blocks the calling thread until the script call completes.
-                task.Wait();
+                Wait(webView, task);
                 // Quotes are stripped from the JSON result and a null result is logged as null;
                 // the value is only logged, so callers of SendMessage cannot tell which route ran.
                 string result = task.Result?.Replace("\"", "") ?? "null";
@@ -372,7 +372,7 @@ namespace WASender
                 // base64Data is embedded as a JSON string literal, so the script text grows with
                 // the encoded file size.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 string result = task.Result?.Replace("\"", "") ?? "null";
                 NLogHelper.Info($"SendVideoAsync result: {result}");
             }
@@ -547,7 +547,7 @@ namespace WASender
                 ";
                 
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 string result = task.Result?.Replace("\"", "") ?? "null";
                 NLogHelper.Info($"SendAudioAsync result: {result}");
             }
@@ -660,7 +660,7 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
             }
             catch (Exception ex)
             {
@@ -714,7 +714,7 @@ namespace WASender
                 // reset completes with this call and a stale value from an earlier check is never
                 // read.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 
                 // Poll for result with timeout
                 string pollScript = "window.__validateResult;";
@@ -726,7 +726,7 @@ namespace WASender
                 {
                     Thread.Sleep(500);
                     var pollTask = webView.ExecuteScriptAsync(pollScript);
-                    pollTask.Wait();
+                    Wait(webView, pollTask);
                     // The poll returns JSON such as "1"; trimming the quotes gives 1, while a
                     // still-null global arrives as the text null and keeps the loop going.
                     string result = pollTask.Result?.Trim('"');
@@ -802,7 +802,7 @@ namespace WASender
                 // when user is empty; the null reset before the first await again keeps earlier
                 // results from being read.
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
+                Wait(webView, task);
                 
                 // Poll for result
                 string pollScript = "window.__queryExistsResult;";
@@ -811,7 +811,7 @@ namespace WASender
                 {
                     Thread.Sleep(500);
                     var pollTask = webView.ExecuteScriptAsync(pollScript);
-                    pollTask.Wait();
+                    Wait(webView, pollTask);
                     // Any non-null value ends polling, including the original number written on
                     // failure, so the loop stops early on both outcomes.
                     string result = pollTask.Result?.Trim('"');
@@ -969,8 +969,8 @@ namespace WASender
                     })();
                 ";
                 var task = ExecuteScriptAwaitAsync(webView, script);
-                task.Wait();
-                return JsonConvert.DeserializeObject<List<WASender.Models.UnReadMessagesModel>>(task.Result.Trim('"').Replace("\\\"", "\"")) ?? new List<WASender.Models.UnReadMessagesModel>();
+                Wait(webView, task);
+                return JsonConvert.DeserializeObject<List<WASender.Models.UnReadMessagesModel>>(JsonConvert.DeserializeObject<string>(task.Result)) ?? new List<WASender.Models.UnReadMessagesModel>();
             }
             catch
             {
