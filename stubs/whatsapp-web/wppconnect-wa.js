@@ -97,7 +97,7 @@
     contact: {
       list: function () {
         return later(acc.contacts.map(function (c) {
-          return { id: wid(c.number), name: c.name, pushname: c.name, isMyContact: c.isMyContact !== false, isUser: true, isBusiness: !!c.business };
+          return { id: wid(c.lid ? c.lid + '@lid' : c.number), name: c.name, pushname: c.name, isMyContact: c.isMyContact !== false, isUser: true, isBusiness: !!c.business };
         }));
       },
       get: function (id) {
@@ -105,7 +105,10 @@
         return later(c ? { id: wid(n), name: c.name, pushname: c.name, isMyContact: true, isBusiness: !!c.business } : null);
       },
       queryExists: function (id) { return later(exists(id) ? { wid: wid(user(id)), biz: false } : null); },
-      getPnLidEntry: function (id) { return later({ phoneNumber: wid(user(id)) }); },
+      getPnLidEntry: function (id) {
+        var c = acc.contacts.filter(function (x) { return x.lid === user(id); })[0];
+        return later({ phoneNumber: wid(c ? c.number : user(id)) });
+      },
       getProfilePictureUrl: function (id) { return later('file:///profile/' + user(id) + '.jpg'); },
       getCommonGroups: function (id) {
         var n = user(id);

@@ -34,8 +34,12 @@ namespace WASender.Tests
         [Fact]
         public void ReadContactsChatsAndGroups_FromTheAccount()
         {
+            page.Eval("WA_ACCOUNT.contacts.push({ number: '5531955556666', name: 'Caio', lid: '201234567890123' })");
             var contacts = page.Run(() => WPPHelperPort.getMyContacts(page.Web));
+            page.Eval("WA_ACCOUNT.contacts.pop()");
             Assert.Contains(contacts, c => c.Number == "5511911112222" && c.Name == "Ana");
+            // A contact known by its LID comes with its resolved number.
+            Assert.Contains(contacts, c => c.Number == "5531955556666" && c.Name == "Caio");
             var chats = page.Run(() => WPPHelperPort.getAllChats(page.Web));
             Assert.Contains(chats, c => c.Name == "Vendas");
             var groups = page.Run(() => WPPHelperPort.getMyGroups(page.Web));

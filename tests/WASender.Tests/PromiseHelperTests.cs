@@ -28,6 +28,9 @@ namespace WASender.Tests
             // Only admins may send to the announce group, and an unknown number is refused.
             Assert.False(page.Run(() => WPPHelperPort.SendMessageFullGroupRT(page.Web, "120363000000000002@g.us", 0, "x")));
             Assert.False(page.Run(() => WPPHelperPort.SendMessageFull(page.Web, "5599000000000", 0, "x")));
+            // A group id without its suffix, sent with preview as a group.
+            Task.Run(() => WPPHelperPort.sendTextMessageWithPreview(page.Web, "120363000000000001", "Com prévia", true)).Wait();
+            Assert.Equal("\"Com prévia\"", LastMessage("120363000000000001@g.us"));
         }
 
         [Fact]
@@ -45,6 +48,16 @@ namespace WASender.Tests
             Assert.True(page.Run(() => WPPHelperPort.sendCreatePollMessageToNumberSync(page.Web, to, new { name = "Entrega?", options = new object[] { "Sim" } })));
             Assert.Equal("\"Entrega?\"", LastMessage(chat, "pollName"));
 
+            // An older group id, with a dash, stays whole.
+            string antigo = "5511900000001-1500000000@g.us";
+            page.Eval($"WA_ACCOUNT.groups.push({{ id: '{antigo}', subject: 'Antigo', participants: ['5511900000001'], admins: [], owner: '5511900000001' }})");
+            try
+            {
+                Task.Run(() => WPPHelperPort.SendVideoToGroup(page.Web, antigo, "data:video/mp4;base64,AAAA", "Vídeo")).Wait();
+                Assert.Equal("\"Vídeo\"", LastMessage(antigo));
+            }
+            finally { page.Eval($"WA_ACCOUNT.groups.pop(); WA_ACCOUNT.chats = WA_ACCOUNT.chats.filter(c => c.id !== '{antigo}')"); }
+
             Task.Run(() => WPPHelperPort.sendCreatePollMessageToGroup(page.Web, "120363000000000001@g.us", new { name = "Reunião?", options = new object[] { "Sim", "Não" } })).Wait();
             Assert.Equal("[\"Reunião?\",[\"Sim\",\"Não\"]]", page.Eval(
                 "(m => [m.pollName, m.votes.map(v => v.name)])(WA_ACCOUNT.chats.find(c => c.id === '120363000000000001@g.us').messages.slice(-1)[0])"));
@@ -56,6 +69,8 @@ namespace WASender.Tests
             Assert.Equal(1, page.Run(() => WPPHelperPort.validateNumber(page.Web, "5531955556666")));
             Assert.Equal(0, page.Run(() => WPPHelperPort.validateNumber(page.Web, "5599000000000")));
             Assert.Equal("5511900000001", page.Run(() => WPPHelperPort.getMyUserId(page.Web)));
+            page.Eval("WA_DATA.registered.push('353861234567')");
+            Assert.Equal("353", OffUi(() => WPPHelperPort.getCountryCode(page.Web, "353861234567")));
             Assert.Equal("Loja", page.Run(() => WPPHelperPort.getBusinessProfile(page.Web, "5521933334444")).catagory);
         }
 
@@ -138,6 +153,7 @@ namespace WASender.Tests
         [Fact]
         public void Communities_WaitForTheScriptToFinish()
         {
+            page.Eval("WPP.isReady = false; setTimeout(() => WPP.isReady = true, 1000)");
             Assert.Equal("Comunidade Centro", page.Run(() => WPPHelperPort.getMyCommunities(page.Web)).Single().GroupName);
         }
 

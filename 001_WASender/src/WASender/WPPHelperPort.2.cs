@@ -139,8 +139,8 @@ namespace WASender
                                         }
                                     }
                                     
-                                    // Extract phone number
-                                    var number = c.id.user || serialized.replace('@c.us', '').replace('@lid', '') || '';
+                                    // Extract phone number, the resolved one for a LID
+                                    var number = (serialized === c.id._serialized && c.id.user) || serialized.replace('@c.us', '').replace('@lid', '') || '';
                                     
                                     // Skip empty or invalid numbers
                                     if (!number || number.length < 5) continue;
@@ -218,7 +218,7 @@ namespace WASender
                                 // Add contacts without names (if any made it through)
                                 for (var k = 0; k < tempContacts.length; k++) {
                                     var tc = tempContacts[k];
-                                    if (!tc.Name && seenNumbers.has(tc.number)) {
+                                    if (!tc.Name && seenNumbers.has(tc.number) && !mappedContacts.some(m => m.number === tc.number)) {
                                         mappedContacts.push(tc);
                                     }
                                 }

@@ -1085,7 +1085,9 @@ namespace WASender
                                     if (user.startsWith('91')) return '91';
                                     if (user.startsWith('1')) return '1';
                                     if (user.startsWith('44')) return '44';
-                                    return user.substring(0, 2);
+                                    if (/^[17]/.test(user)) return user.substring(0, 1);
+                                    if (/^(2[07]|3[0-469]|4[013-9]|5[1-8]|6[0-6]|8[1246]|9[0-58])/.test(user)) return user.substring(0, 2);
+                                    return user.substring(0, 3);
                                 }
                             }
                             return '';
@@ -1093,8 +1095,9 @@ namespace WASender
                     })();
                 ";
                 // This script has no readiness wait, so it returns '' at once when WPP is not
-                // ready. On a match it returns '91', '1' or '44' by prefix, otherwise the first
-                // two characters of wid.user: '33612345678' gives '33'.
+                // ready. On a match it returns '91', '1' or '44' by prefix, otherwise the calling
+                // code at the start of wid.user, by the code lengths that the numbering plan gives:
+                // '33612345678' gives '33', '79161234567' gives '7' and '353861234567' gives '353'.
                 var task = ExecuteScriptAwaitAsync(webView, script);
                 Wait(webView, task);
                 // Removes the JSON quotes; an empty string means no code was found.

@@ -898,8 +898,8 @@ namespace WASender
                 // Number handling is the same as in sendAudioFile: @c.us is appended only when no
                 // @ is present.
                 string cleanNumber = number?.Contains("@") ?? false ? number : number + "@c.us";
-                // The call matches sendAudioFile except for the options: type video and isGif true
-                // are passed to chat.sendFileMessage.
+                // The call matches sendAudioFile except for the options: type video and isPtv true
+                // (a round video note) are passed to chat.sendFileMessage.
                 string script = @"
                     (async function() {
                         try {
@@ -909,7 +909,7 @@ namespace WASender
                                 waited += 250;
                             }
                             if (typeof WPP !== 'undefined' && WPP.isReady && WPP.chat && WPP.chat.sendFileMessage) {
-                                await WPP.chat.sendFileMessage(" + JsonConvert.SerializeObject(cleanNumber) + @", " + JsonConvert.SerializeObject(base64 ?? "") + @", { type: 'video', isGif: true });
+                                await WPP.chat.sendFileMessage(" + JsonConvert.SerializeObject(cleanNumber) + @", " + JsonConvert.SerializeObject(base64 ?? "") + @", { type: 'video', isPtv: true });
                                 return 'true';
                             }
                             return 'false';

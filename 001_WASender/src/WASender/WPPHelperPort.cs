@@ -182,8 +182,9 @@ namespace WASender
             NLogHelper.Info($"=== WPPHelperPort.SendMessage called for {number} ===");
             try
             {
-                // Clean number - remove spaces, dashes, parentheses and plus signs
-                string cleanNumber = number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
+                // Clean a bare number - remove spaces, dashes, parentheses and plus signs; a full id
+                // stays whole
+                string cleanNumber = number.Contains("@") ? number : number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
                 
                 // Add domain suffix if not present
                 if (!cleanNumber.Contains("@"))
@@ -329,7 +330,7 @@ namespace WASender
             // Sends media using the WPP API and waits for the script to return
             try
             {
-                string cleanNumber = number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
+                string cleanNumber = number.Contains("@") ? number : number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
                 // Without an @, the suffix is guessed from length: a cleaned id longer than 15
                 // characters is treated as a group. So 15551234567, with 11 characters, gets
                 // @c.us, while an 18-digit id gets @g.us.
@@ -407,7 +408,7 @@ namespace WASender
             // true only when the page reports success.
             try
             {
-                string cleanNumber = number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
+                string cleanNumber = number.Contains("@") ? number : number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
                 if (!cleanNumber.Contains("@")) cleanNumber += cleanNumber.Length > 15 ? "@g.us" : "@c.us";
                 string escapedCaption = caption?.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\n", "\\n").Replace("\r", "").Replace("`", "\\`").Replace("${", "\\${") ?? "";
                 
@@ -513,7 +514,7 @@ namespace WASender
         {
             try
             {
-                string cleanNumber = number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
+                string cleanNumber = number.Contains("@") ? number : number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
                 if (!cleanNumber.Contains("@")) cleanNumber += cleanNumber.Length > 15 ? "@g.us" : "@c.us";
                 
                 NLogHelper.Info($"SendAudioAsync: Sending audio to {cleanNumber}");
@@ -634,7 +635,7 @@ namespace WASender
         {
             try
             {
-                string cleanNumber = number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
+                string cleanNumber = number.Contains("@") ? number : number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
                 if (!cleanNumber.Contains("@")) cleanNumber += cleanNumber.Length > 15 ? "@g.us" : "@c.us";
 
                 // modern WPP API for mark as read
