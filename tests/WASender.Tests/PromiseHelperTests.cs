@@ -31,6 +31,8 @@ namespace WASender.Tests
             // A group id without its suffix, sent with preview as a group.
             Task.Run(() => WPPHelperPort.sendTextMessageWithPreview(page.Web, "120363000000000001", "Com prévia", true)).Wait();
             Assert.Equal("\"Com prévia\"", LastMessage("120363000000000001@g.us"));
+            Assert.True(page.Run(() => WPPHelperPort.SendMessageFullWithReply(page.Web, "5511911112222@c.us", "Respondendo", "m1")));
+            Assert.Equal("\"m1\"", LastMessage("5511911112222@c.us", "quotedMsg"));
         }
 
         [Fact]
@@ -41,6 +43,7 @@ namespace WASender.Tests
             Assert.Equal("\"audio\"", LastMessage(chat, "type"));
             Assert.True(page.Run(() => WPPHelperPort.sendSticker(page.Web, to, "data:image/png;base64,AAAA")));
             Assert.Equal("\"sticker\"", LastMessage(chat, "type"));
+            Assert.True(OffUi(() => WPPHelperPort.sendAudioFileSync(page.Web, chat, "data:audio/ogg;base64,AAAA")));
             Assert.True(page.Run(() => WPPHelperPort.SendLocationMessage(page.Web, to, "-23.5", "-46.6", "Loja", "Rua A", "http://127.0.0.1/")));
             Assert.Equal("\"location\"", LastMessage(chat, "type"));
             Assert.True(page.Run(() => WPPHelperPort.SendsendVCardContactMessage(page.Web, to, "5511911112222", "Ana")));
@@ -68,7 +71,13 @@ namespace WASender.Tests
         {
             Assert.Equal(1, page.Run(() => WPPHelperPort.validateNumber(page.Web, "5531955556666")));
             Assert.Equal(0, page.Run(() => WPPHelperPort.validateNumber(page.Web, "5599000000000")));
+            var batch = page.Run(() => WPPHelperPort.validateNumber3(new System.Collections.Generic.List<Models.ContactModel> {
+                new Models.ContactModel { number = "5531955556666" }, new Models.ContactModel { number = "5599000000000" } }, 10, 0, page.Web));
+            Assert.Equal(new[] { true, false }, batch.Select(n => n.numberExists));
             Assert.Equal("5511900000001", page.Run(() => WPPHelperPort.getMyUserId(page.Web)));
+            Assert.Contains("5511911112222.jpg", OffUi(() => WPPHelperPort.getProfilePicUrl(page.Web, "5511911112222@c.us")));
+            Assert.Contains("Ana", page.Run(() => WPPHelperPort.getChatById(page.Web, "5511911112222@c.us")).ToString());
+            Assert.Contains("Loja Bia", page.Run(() => WPPHelperPort.getContactById(page.Web, "5521933334444@c.us")).ToString());
             page.Eval("WA_DATA.registered.push('353861234567')");
             Assert.Equal("353", OffUi(() => WPPHelperPort.getCountryCode(page.Web, "353861234567")));
             Assert.Equal("Loja", page.Run(() => WPPHelperPort.getBusinessProfile(page.Web, "5521933334444")).catagory);
@@ -100,7 +109,11 @@ namespace WASender.Tests
             Assert.True(page.Run(() => WPPHelperPort.JoinGroupAsync(page.Web, "https://chat.whatsapp.com/CONVITEBAIRRO")));
             Assert.Equal("true", page.Eval("WA_ACCOUNT.groups[2].participants.includes('5511900000001')"));
             string reason = OffUi(() => WPPHelperPort.GroupJoinFaildReson(page.Web, "https://chat.whatsapp.com/NAOEXISTE"));
-            Assert.False(string.IsNullOrEmpty(reason));
+            Assert.Equal("invalid invite code", reason);
+            Assert.Equal("valid", OffUi(() => WPPHelperPort.GroupJoinFaildReson(page.Web, "https://chat.whatsapp.com/CONVITEVENDAS")));
+            Assert.Equal("Vendas", page.Run(() => WPPHelperPort.getGroupInfoByLink(page.Web, "https://chat.whatsapp.com/CONVITEVENDAS")).Single().subject);
+            Assert.True(page.Run(() => WPPHelperPort.checkNumberPreswentInGroup(page.Web, "120363000000000001@g.us", "5511911112222")));
+            Assert.Contains("200", OffUi(() => WPPHelperPort.addParticipants(page.Web, "120363000000000001@g.us", "5531955556666", false)));
             Assert.Contains("chat.whatsapp.com/CONVITEVENDAS", OffUi(() => WPPHelperPort.getInviteCode(page.Web, "120363000000000001@g.us")));
         }
 
@@ -113,6 +126,7 @@ namespace WASender.Tests
             var poll = polls.First(p => p.msgId == "p1");
             Assert.Equal("Almoço?", poll.PollName);
             Assert.Equal("5511911112222@c.us", poll.options.First(o => o.name == "Sim").selectedVotesList.Single().sender);
+            Assert.Contains("Sim", Newtonsoft.Json.JsonConvert.SerializeObject(page.Run(() => WPPHelperPort.GetPollResults(page.Web, "p1"))));
         }
     }
 }
@@ -212,7 +226,11 @@ namespace WASender.Tests
             Assert.True(WAPIHelperPort.isWaInited(driver));
             Assert.Contains(WAPIHelperPort.getMyGroups(driver).Result, g => g.GroupName == "Vendas");
             Assert.Equal("Clientes", WAPIHelperPort.getAllLabels(driver).Single().name);
-            Assert.False(string.IsNullOrEmpty(WAPIHelperPort.GroupJoinFaildReson(driver, "https://chat.whatsapp.com/NAOEXISTE")));
+            Assert.Equal("invalid invite code", WAPIHelperPort.GroupJoinFaildReson(driver, "https://chat.whatsapp.com/NAOEXISTE"));
+            Assert.True(WAPIHelperPort.isAuthenticated(driver));
+            Assert.True(WAPIHelperPort.isListReady(driver));
+            Assert.Equal("Comunidade Centro", WAPIHelperPort.getMyCommunities(driver).Single().GroupName);
+            Assert.True(WAPIHelperPort.checkNumberPreswentInGroup(driver, "120363000000000001@g.us", "5511911112222"));
         }
 
         [Fact]
