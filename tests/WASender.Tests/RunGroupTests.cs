@@ -163,6 +163,12 @@ namespace WASender.Tests
                 Assert.True(running.Wait(10000));
                 Assert.Equal("50%", page.Run(() => Ui(() => Reflect.Field<Label>(second, "lblPersentage").Text)));
                 Assert.Equal("1", page.Run(() => Ui(() => Reflect.Field<TextBox>(second, "txtLoopFeitos").Text)));
+
+                // The time mode without an interval makes one pass.
+                var timed = page.Run(() => Ui(() => new RunGroup(main)));
+                page.Run(() => Ui(() => { Reflect.Field<NumericUpDown>(timed, "numDelay").Value = 0; Reflect.Field<CheckBox>(timed, "mBoxLoopTempo").Checked = true; Reflect.Field<TextBox>(timed, "txtLoopTempo").Text = ""; return true; }));
+                Assert.True(page.Run(() => timed.Executar().ContinueWith(t => !t.IsFaulted)));
+                Assert.Equal("1", page.Run(() => Ui(() => Reflect.Field<TextBox>(timed, "txtLoopFeitos").Text)));
             }
             finally
             {

@@ -148,7 +148,7 @@ namespace WASender
                 }
                 passes++;
                 txtLoopFeitos.Text = passes.ToString();
-                if (paradoPeloUsuario || !(mBoxLoopINFINITO.Checked || mBoxLoopTempo.Checked || mBoxLoopQTD.Checked && passes < (int.TryParse(txtLoopQTD.Text, out int vezes) ? vezes : 1)))
+                if (paradoPeloUsuario || !(mBoxLoopINFINITO.Checked || mBoxLoopTempo.Checked && int.TryParse(txtLoopTempo.Text, out _) || mBoxLoopQTD.Checked && passes < (int.TryParse(txtLoopQTD.Text, out int vezes) ? vezes : 1)))
                     break;
                 if (mBoxLoopTempo.Checked)
                     proximaHora = proximaHora.AddMinutes(int.Parse(txtLoopTempo.Text));
