@@ -73,7 +73,7 @@ namespace WASender
             {
                 // For '+12 (345) 678-90' the cleaned id is '1234567890'. A null number throws
                 // here, and the catch below turns that into false.
-                string chatId = number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
+                string chatId = number.Contains("@") ? number : number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
                 if (!chatId.Contains("@"))
                 {
                     chatId = chatId.Length > 15 ? chatId + "@g.us" : chatId + "@c.us";

@@ -726,7 +726,7 @@ namespace WASender
             try
             {
                 // Clean the number
-                string cleanNumber = number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
+                string cleanNumber = number.Contains("@") ? number : number.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
                 if (!cleanNumber.Contains("@"))
                 {
                     cleanNumber += "@c.us";
