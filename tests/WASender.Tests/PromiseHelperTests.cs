@@ -167,7 +167,7 @@ namespace WASender.Tests
         [Fact]
         public void Communities_WaitForTheScriptToFinish()
         {
-            page.Eval("WPP.isReady = false; setTimeout(() => WPP.isReady = true, 1000)");
+            page.Eval("WPP.isReady = false; setTimeout(() => WPP.isReady = true, 3000)");
             Assert.Equal("Comunidade Centro", page.Run(() => WPPHelperPort.getMyCommunities(page.Web)).Single().GroupName);
         }
 

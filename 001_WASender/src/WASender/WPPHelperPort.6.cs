@@ -650,9 +650,10 @@ namespace WASender {
                 string pollScript = "/^(starting|fetching)/.test(window.__wppCommunitiesStatus || 'starting') ? null : (window.__wppCommunitiesResult || '[]');";
                 string result = null;
                 int attempts = 0;
-                // Makes at most 10 reads, 200 ms apart, after the initial 500 ms pause. The loop
-                // ends at the first reply that is neither null nor the text null, quoted or bare.
-                while (attempts < 10) {
+                // Makes at most 60 reads, 200 ms apart, after the initial 500 ms pause, so the poll
+                // outlasts the script's 10 s wait for WPP. The loop ends at the first reply that is
+                // neither null nor the text null, quoted or bare.
+                while (attempts < 60) {
                     var pollResult = await webView.ExecuteScriptAsync(pollScript);
                     if (pollResult != null && pollResult != "null" && pollResult != "\"null\"") {
                         result = pollResult;
