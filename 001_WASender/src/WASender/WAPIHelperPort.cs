@@ -898,9 +898,9 @@ namespace WASender
                 {
                     // Parse the result - it might be a string or need extraction
                     string jsonStr = result.ToString().Trim('"');
-                    // Before parsing, surrounding double quotes are trimmed and escaped quotes
-                    // unescaped, which turns a doubly encoded reply such as "[{\"GroupId\":…}]"
-                    // into a plain JSON array. A null parse result becomes an empty list.
+                    // Before parsing, surrounding double quotes are trimmed. The driver hands over
+                    // the script's JSON text as it is, so escaped quotes inside names stay for the
+                    // parser. A null parse result becomes an empty list.
                     return JsonConvert.DeserializeObject<List<WAPI_GroupModel>>(jsonStr) ?? new List<WAPI_GroupModel>();
                 }
                 return new List<WAPI_GroupModel>();
