@@ -134,8 +134,7 @@ public static class InjectJavaScript
         var script = $"({javascriptCode})({functionName});";
 
         // Executa o script no WebView2
-        var result = await injectScript(script, webBrowser, false);
-        return result;
+        return await injectScript(script, webBrowser, false);
     }
 
     public static Task<object> invokeInjectScript(string jsScript, WebView2 webBrowser)

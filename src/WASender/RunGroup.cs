@@ -279,7 +279,6 @@ namespace WASender
             warmerModel = new WarmerModel();
             warmerModel.SelectedAccountNames = new List<WarmerContactModel>();
             warmerModel.SelectedAccountNames.Clear();
-            int z = 0;
             foreach (DataGridViewRow row in waSenderForm.dgIdTab.Rows)
             {
                 warmerModel.SelectedAccountNames.Add(new WarmerContactModel
@@ -290,7 +289,6 @@ namespace WASender
 
                 }
                 );
-                z++;
             }
             // EstouGetMyUserId is false while VerificarSeEstaEnviandoMsgEmOutraRotina runs, true
             // from then until the method ends, and false again on every path out.

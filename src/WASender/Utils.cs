@@ -10,8 +10,6 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using WaSender;
-using ActionChains = OpenQA.Selenium.Interactions.Actions;
-using KeyCode = System.Windows.Forms.Keys;
 
 namespace WASender;
 

@@ -18,26 +18,23 @@ namespace WaMultiInsnace
 {
     public class WPPHelper
     {
-        public static async Task<bool> isWaInited(WebView2 webView21)
+        public static async Task<bool> isWaInited(WebView2 webView)
         {
             // The page returns JSON text "true" or "false", which bool.Parse accepts as it is.
-            var t = await webView21.ExecuteScriptAsync("document.body.contains(document.getElementById('side'))");
-            return bool.Parse(t);
+            return bool.Parse(await webView.ExecuteScriptAsync("document.body.contains(document.getElementById('side'))"));
         }
-        public static async void SendDirectMessage(WebView2 webView21, string to, string message)
+        public static async void SendDirectMessage(WebView2 webView, string to, string message)
         {
-            await webView21.ExecuteScriptAsync("WAPI.sendMessageToID(" + JsonConvert.SerializeObject(to + "@c.us") + "," + JsonConvert.SerializeObject(message) + ")");
+            await webView.ExecuteScriptAsync("WAPI.sendMessageToID(" + JsonConvert.SerializeObject(to + "@c.us") + "," + JsonConvert.SerializeObject(message) + ")");
         } 
 
 
-        public static async Task<bool> isWPPinjected(WebView2 webView21)
+        public static async Task<bool> isWPPinjected(WebView2 webView)
         {
             // The result arrives JSON-quoted, e.g. "\"undefined\"". SanitiseString strips the
             // quotes so the comparison matches, and any other type name gives true.
-            var responText = await webView21.ExecuteScriptAsync("typeof(WPP)");
-            string HTMLStringExtract = responText;
-            HTMLStringExtract = SanitiseString(HTMLStringExtract);
-            if (HTMLStringExtract == "undefined")
+            string wppType = SanitiseString(await webView.ExecuteScriptAsync("typeof(WPP)"));
+            if (wppType == "undefined")
             {
                 return false;
             }
@@ -46,36 +43,36 @@ namespace WaMultiInsnace
                 return true;
             }
         }
-        public static async Task<List<WASender.Models.WAPI_ContactModel>> getMyContacts(WebView2 webView21)
+        public static async Task<List<WASender.Models.WAPI_ContactModel>> getMyContacts(WebView2 webView)
         {
-            List<WASender.Models.WAPI_ContactModel> wa = new List<WASender.Models.WAPI_ContactModel>();
+            List<WASender.Models.WAPI_ContactModel> contacts = new List<WASender.Models.WAPI_ContactModel>();
             try
             {
                 // Resets window.chats before WAPI fills it, so the length poll sees only this
                 // call's entries.
                 string text = "window.chats = [];";
-                await webView21.ExecuteScriptAsync(text);
+                await webView.ExecuteScriptAsync(text);
                 text = "WAPI.getAllSavedContacts(window.chats);";
-                await webView21.ExecuteScriptAsync(text);
+                await webView.ExecuteScriptAsync(text);
                 text = "window.chats.length";
-                var t2 = "0";
+                var count = "0";
                 System.Threading.Thread.Sleep(500);
 
                 // Keeps polling while the length reads 0, for at most five seconds, since an
                 // account with no saved contacts keeps it at 0. A JSON number such as "12"
                 // converts directly.
                 var limite = DateTime.Now.AddSeconds(5);
-                while (Convert.ToInt32(t2) == 0 && DateTime.Now < limite)
+                while (Convert.ToInt32(count) == 0 && DateTime.Now < limite)
                 {
-                    t2 = await webView21.ExecuteScriptAsync(text);
+                    count = await webView.ExecuteScriptAsync(text);
                 }
-                string y = "";
+                string json = "";
 
                 try
                 {
                     // Errors here and during deserialization are caught and ignored, and the
-                    // method then returns whatever wa holds.
-                    y = await webView21.CoreWebView2.ExecuteScriptAsync(@"window.chats");  
+                    // method then returns whatever contacts holds.
+                    json = await webView.CoreWebView2.ExecuteScriptAsync(@"window.chats");  
                    
                 }
                 catch (Exception ex)
@@ -84,7 +81,7 @@ namespace WaMultiInsnace
                 }
                 try
                 {
-                    wa = JsonConvert.DeserializeObject<List<WASender.Models.WAPI_ContactModel>>(y) ?? wa;
+                    contacts = JsonConvert.DeserializeObject<List<WASender.Models.WAPI_ContactModel>>(json) ?? contacts;
                 }
                 catch (Exception ex)
                 {
@@ -95,42 +92,42 @@ namespace WaMultiInsnace
             {
 
             }
-            return wa;
+            return contacts;
         }
-        public static async Task<List<WASender.Models.WAPI_ContactModel>> getAllChats(WebView2 webView21)
+        public static async Task<List<WASender.Models.WAPI_ContactModel>> getAllChats(WebView2 webView)
         {
-            List<WASender.Models.WAPI_ContactModel> wa = new List<WASender.Models.WAPI_ContactModel>();
+            List<WASender.Models.WAPI_ContactModel> chats = new List<WASender.Models.WAPI_ContactModel>();
             // Uses the same pattern as getMyContacts with window.State, but script errors here are
             // not caught.
             string text = "window.State = [];";
-            await webView21.ExecuteScriptAsync(text);
+            await webView.ExecuteScriptAsync(text);
             text = "WAPI.getAllChatsCustom(window.State);";
-            await webView21.ExecuteScriptAsync(text);
+            await webView.ExecuteScriptAsync(text);
             text = "window.State.length";
-            var t2 = "0";
+            var count = "0";
             System.Threading.Thread.Sleep(500);
 
             var limite = DateTime.Now.AddSeconds(5);
-            while (Convert.ToInt32(t2) == 0 && DateTime.Now < limite)
+            while (Convert.ToInt32(count) == 0 && DateTime.Now < limite)
             {
-                t2 = await webView21.ExecuteScriptAsync(text);
+                count = await webView.ExecuteScriptAsync(text);
             }
 
-            string y = await webView21.CoreWebView2.ExecuteScriptAsync(@"window.State");
+            string json = await webView.CoreWebView2.ExecuteScriptAsync(@"window.State");
             try
             {
-                wa = JsonConvert.DeserializeObject<List<WASender.Models.WAPI_ContactModel>>(y);
+                chats = JsonConvert.DeserializeObject<List<WASender.Models.WAPI_ContactModel>>(json);
             }
             catch (Exception ex)
             {
 
             } 
 
-            return wa;
+            return chats;
         }
 
 
-        public static async Task<string> InjectWapi(WebView2 webView21,string folderPath)
+        public static async Task<string> InjectWapi(WebView2 webView,string folderPath)
         {
             try
             {      
@@ -139,9 +136,9 @@ namespace WaMultiInsnace
                 // The async delegate returns at its first await, so "true" comes back without
                 // waiting for the script to finish. A file read error returns the exception
                 // message instead.
-                webView21.Invoke(new MethodInvoker(async delegate
+                webView.Invoke(new MethodInvoker(async delegate
                 {
-                    await webView21.ExecuteScriptAsync(text);
+                    await webView.ExecuteScriptAsync(text);
                 }));
                 return "true";
             }
@@ -150,19 +147,19 @@ namespace WaMultiInsnace
                 return ex.Message;
             }
         }
-        private static string removeFirstandLast(string strim)
+        private static string removeFirstandLast(string text)
         {
             // Drops the first and last characters, e.g. "\"abc\"" becomes "abc". The input needs
             // at least two characters.
-            strim = strim.Remove(0, 1);
-            strim = strim.Remove(strim.Length - 1);
-            return strim;
+            text = text.Remove(0, 1);
+            text = text.Remove(text.Length - 1);
+            return text;
         }
-        private static string SanitiseString(string strim)
+        private static string SanitiseString(string text)
         {
             // Removes every double quote, not only the surrounding ones.
-            strim = strim.Replace(@"""", "");
-            return strim;
+            text = text.Replace(@"""", "");
+            return text;
         }
     }
 }
